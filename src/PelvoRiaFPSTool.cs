@@ -1,0 +1,152 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class PelvoRiaFPSTool : MonoBehaviour
+{
+    /// <summary>
+    /// Sixty one-second samples make one batch; the general list is then reported and the special
+    /// list stops recording.
+    /// </summary>
+    const int FPSLIMIT = 60;
+    const int FPSInterval = 1;
+    bool bStart;
+    bool bStartSpecial;
+    int iScence;
+    public static PelvoRiaFPSTool Instance
+    {
+        get
+        {
+            if (null == _pelvoRiaFPSTool)
+            {
+                _pelvoRiaFPSTool = FindObjectOfType(typeof(PelvoRiaFPSTool)) as PelvoRiaFPSTool;
+                if (null == _pelvoRiaFPSTool)
+                {
+                    GameObject g = new GameObject();
+                    _pelvoRiaFPSTool = g.AddComponent<PelvoRiaFPSTool>();
+                }
+                return _pelvoRiaFPSTool;
+            }
+            return _pelvoRiaFPSTool;
+        }
+    }
+
+    /// <summary>
+    /// Stays alive across scene loads, so samples and timing carry over between levels.
+    /// </summary>
+    private void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+    /// <summary>
+    /// Reports whatever is still pending under the previous scene before switching to the new scene
+    /// number.
+    /// </summary>
+    public void StartReportFPS(int ibScence)
+    {
+        ReportFPS();
+        bStart = true;
+        iScence = ibScence;
+    }
+
+    public void ReportFPS()
+    {
+        bStart = false;
+        if (listFps.Count > 0)
+        {
+            // The value sent is the variance of the samples, not their mean.
+            PriviFenSDKUtils.Instance.ReportFPS(iScence, GetvarianceNumber(listFps));
+            listFps.Clear();
+        }
+    }
+
+    public void StartRecordSpecialFPS()
+    {
+        bStartSpecial = true;
+        listSpecialFps.Clear();
+    }
+
+    /// <summary>
+    /// Gives the variance of the special samples cut to a whole number; with no samples it gives 0.
+    /// </summary>
+    public int ReadSpecialFPS()
+    {
+        int iav = (int)GetvarianceNumber(listSpecialFps);
+        return iav;
+    }
+    private void Update()
+    {
+        if (bStart)
+        {
+            getFps(listFps);
+            if (listFps.Count >= FPSLIMIT)
+            {
+                ReportFPS();
+            }
+        }
+        if (bStartSpecial)
+        {
+            getFps(listSpecialFps);
+            if (listSpecialFps.Count >= FPSLIMIT)
+            {
+                bStartSpecial = false;
+            }
+        }
+    }
+    float m_iFps;
+    int m_iTmpFrames;
+    float m_ftimePassed;
+
+    /// <summary>
+    /// Both lists share one frame counter. Each frame adds timeScale/deltaTime, and once the total
+    /// passes 1 the average is stored. For example, three frames at 60 fps sum to 3 × 60 = 180,
+    /// which averages to 60.
+    /// </summary>
+    float getFps(List<float> lst)
+    {
+        m_iTmpFrames++;
+        m_ftimePassed += (Time.timeScale / Time.deltaTime);
+        if (m_ftimePassed > FPSInterval)
+        {
+            m_iFps = m_ftimePassed / m_iTmpFrames;
+            m_iTmpFrames = 0;
+            m_ftimePassed = 0;
+            lst.Add(m_iFps);
+        }
+        return m_iFps;
+    }
+
+    List<float> listFps = new List<float>();
+    List<float> listSpecialFps = new List<float>();
+    float averageN;
+    float sum;
+
+    /// <summary>
+    /// Population variance. With no samples the result is 0.
+    /// </summary>
+    float GetvarianceNumber(List<float> NumL)
+    {
+        sum = 0;
+        averageN = GetAverageNumber(NumL);
+        for (int i = 0; i < NumL.Count; i++)
+        {
+            sum += Mathf.Pow(NumL[i] - averageN, 2);
+        }
+        if (NumL.Count == 0)
+            return 0;
+        return sum / NumL.Count;
+    }
+    float number4;
+    float GetAverageNumber(List<float> NumL)
+    {
+        number4 = 0;
+        for (int i = 0; i < NumL.Count; i++)
+        {
+            number4 += NumL[i];
+        }
+        if (NumL.Count == 0)
+            return 0;
+        return number4 / NumL.Count;
+    }
+
+    static PelvoRiaFPSTool _pelvoRiaFPSTool;
+}

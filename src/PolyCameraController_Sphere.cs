@@ -1,0 +1,50 @@
+using UnityEngine;
+
+/// <summary>
+/// Orbits the main camera around RotateAroundPoint on two axes.
+/// </summary>
+public class PolyCameraController_Sphere : MonoBehaviour
+{
+    private Vector3 _rotateAroundPoint;
+    public Vector3 RotateAroundPoint { set { _rotateAroundPoint = value; } }
+    public float RotateSpeed=30;
+    void Start () 
+	{
+	}
+
+	void Update () 
+	{
+	    
+	
+	}
+
+    public void OnRotate(Vector2 currentpos, Vector2 lastframepos)
+    {
+        var mainCamera = Camera.main.transform;
+        var rotatePoint = mainCamera.position;
+        rotatePoint.x = _rotateAroundPoint.x;
+        rotatePoint.z = _rotateAroundPoint.z;
+        // Horizontal moves of 3 pixels or less are ignored so small jitter does not turn the
+        // camera.
+        if (Mathf.Abs(currentpos.x - lastframepos.x) > 3)
+        {
+            mainCamera.RotateAround(rotatePoint, Vector3.up, (currentpos.x - lastframepos.x)*Time.deltaTime*RotateSpeed);
+        }
+        // The position is read again after the yaw, so the pitch pivots on the updated camera.
+        var rotatePoint2 = mainCamera.position;
+        rotatePoint2.y = _rotateAroundPoint.y;
+        rotatePoint2.z = _rotateAroundPoint.z;
+        if (Mathf.Abs(currentpos.y - lastframepos.y) > 3)
+        {
+            mainCamera.RotateAround(rotatePoint2, Vector3.right,(currentpos.y - lastframepos.y)*Time.deltaTime*RotateSpeed);
+        }
+    }
+
+    public void OnStartClick(Vector2 currentpos)
+    {
+    }
+
+    public void OnEndClick(Vector2 currentpos)
+    {
+    }
+}
