@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace LuaFramework
 {
-    public class ResourceManager : MonoBehaviour
+    public partial class ResourceManager : MonoBehaviour
     {
         /// <summary>The file Content/path+ext as a TextAsset; null when there is none.</summary>
         public Object LoadRawAsset(string path, string ext)
