@@ -80,7 +80,7 @@ namespace UnityEngine
         internal static void Send(Component c, string message, params object[] args)
         {
             MethodInfo m = Find(c.GetType(), message, args.Length);
-            if (m == null) return;
+            if (m == null || c.destroyed) return;
             try { m.Invoke(c, args); }
             catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
         }
@@ -150,7 +150,7 @@ namespace UnityEngine
             }
             if (b != null) StopCoroutines(b);
             c.destroyed = true;
-            if (!(c is Transform)) c.gameObject.components.Remove(c);
+            if (!(c is Transform)) c.gameObject.components.RemoveAll(x => ReferenceEquals(x, c));
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
@@ -214,6 +214,7 @@ namespace UnityEngine
             Dictionary<object, object> map = new Dictionary<object, object>();
             GameObject copy = CloneTree(source, map);
             foreach (object o in map.Values) Remap(o, map);
+            foreach (GameObject go in map.Values.OfType<GameObject>()) go.prefab = false;
             copy.name = source.name + "(Clone)";
             copy.transform.SetParent(parent, worldPositionStays);
             if (copy.activeInHierarchy) ActiveChanged(copy, true);

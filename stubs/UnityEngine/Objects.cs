@@ -73,6 +73,9 @@ namespace UnityEngine
     {
         internal List<Component> components = new List<Component>();
         bool m_Active = true;
+        // Part of a view loaded by Resources: out of the scene and never active; Instantiate
+        // copies it into the scene.
+        internal bool prefab;
 
         public GameObject() : this("New Game Object") { }
 
@@ -87,7 +90,7 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public int layer { get; set; }
         public bool activeSelf { get { return m_Active; } }
-        public bool activeInHierarchy { get { return m_Active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+        public bool activeInHierarchy { get { return m_Active && !prefab && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
         public void SetActive(bool value)
         {
@@ -101,6 +104,8 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            if (type == typeof(RectTransform))
+                return transform as RectTransform ?? transform.ReplaceWith(new RectTransform());
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (GetComponent(r.m_Type) == null) AddComponent(r.m_Type);
             Component c = (Component)Activator.CreateInstance(type);
@@ -238,6 +243,21 @@ namespace UnityEngine
             Vector3 s = lossyScale;
             Vector3 l = Quaternion.Inverse(rotation) * (p - position);
             return new Vector3(l.x / s.x, l.y / s.y, l.z / s.z);
+        }
+
+        // A RectTransform added to the object takes this transform's place in the hierarchy.
+        internal Transform ReplaceWith(Transform t)
+        {
+            t.gameObject = gameObject;
+            t.localPosition = localPosition;
+            t.localRotation = localRotation;
+            t.localScale = localScale;
+            t.m_Parent = m_Parent;
+            t.children = children;
+            if (m_Parent != null) m_Parent.children[m_Parent.children.IndexOf(this)] = t;
+            foreach (Transform c in children) c.m_Parent = t;
+            gameObject.components[0] = t;
+            return t;
         }
 
         public void SetParent(Transform parent) { SetParent(parent, true); }
