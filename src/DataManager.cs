@@ -89,6 +89,17 @@ namespace LuaFramework
         static CatTable Cat { get { return cat ??= Load<CatTable>("Cat"); } }
         static ShopTable Shop { get { return shop ??= Load<ShopTable>("Shop"); } }
 
+        /// <summary>
+        /// Drops the tables read so far; the next lookup reads them again.
+        /// </summary>
+        public static void Reload()
+        {
+            artBook = null;
+            bonus = null;
+            cat = null;
+            shop = null;
+        }
+
         static T Load<T>(string name)
         {
             string path = UnityEngine.Application.dataPath + "/Content/Data/Json/" + name + ".json";

@@ -67,6 +67,14 @@ public static class GameUtil
         }
     }
 
+    /// <summary>
+    /// Tells the player, through the Lua message box, that the disk is full.
+    /// </summary>
+    public static void PopDiskFull()
+    {
+        LuaFramework.Util.CallMethod("MessageBoxYesCtrl", "PopMessageBox", LangUtil.GetInstance().Localize("磁盘空间不足"), "UITopCanvas");
+    }
+
     public static SimpleJson.JsonArray GetJsonArray(IEnumerable list)
     {
         SimpleJson.JsonArray result = new SimpleJson.JsonArray();

@@ -17,6 +17,11 @@ namespace UnityEngine.UI
         public Texture texture { get; set; }
     }
 
+    public class ScrollRect : Behaviour
+    {
+        public float verticalNormalizedPosition { get; set; }
+    }
+
     public class Text : Graphic
     {
         public virtual string text { get; set; } = "";

@@ -1,0 +1,38 @@
+// The scenes, in build order, built from the game's own classes and views (the Unity scene files
+// are not part of the code).
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Scenes
+{
+    public const string Launch = "LaunchLevel";
+
+    public static void RegisterAll()
+    {
+        SceneManager.Register(Launch, () =>
+        {
+            GameObject main = new GameObject("GameMain");
+            new GameObject("NetworkLoading").AddComponent<UI_NetworkLoading>().transform.SetParent(main.transform);
+            main.AddComponent<GameMain>();
+            new GameObject("GameLogin").AddComponent<PolyClient.GameLogin>();
+        });
+        SceneManager.Register("LoginLevel", () => new GameObject("GameLogin").AddComponent<PolyClient.GameLogin>());
+        SceneManager.Register("MainLevel", () =>
+        {
+            GameObject menu = new GameObject("MainMenu");
+            menu.AddComponent<MainMenuManager>();
+            new GameObject("Scroll View").AddComponent<ScrollRect>().transform.SetParent(menu.transform);
+        });
+        SceneManager.Register(PlayerData.GetBattleLevelName(), () =>
+        {
+            new GameObject("PolyGameSample").AddComponent<PolyGameSample>();
+            new GameObject("MonoHelper").AddComponent<MonoHelper>();
+        });
+        SceneManager.Register(PlayerData.GetCatLevelName(), () =>
+        {
+            new GameObject("UITopCanvas");
+            new GameObject("SpawnSprite").AddComponent<SpawnSprite_CatUI>();
+        });
+    }
+}
