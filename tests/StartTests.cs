@@ -1,0 +1,33 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void FirstRunInitialisesTheSaveAndASecondStartLoadsIt()
+    {
+        PlayerData data = GameHost.Start();
+        Assert.NotNull(data.innerUserData.PlayerSpiritInfo);
+        Assert.NotNull(data.innerUserData.PCallCatBackInfo);
+        Assert.True(File.Exists(GameHost.SavePath));
+
+        data.AddHeartCount(4);
+        GameHost.Frames(1);
+        data = GameHost.Start(false);
+        Assert.Equal(4, data.GetHeartCount());
+    }
+
+    [Fact]
+    public void PendingSavesAreWrittenOnQuitAndOnGoingToTheBackground()
+    {
+        PlayerData data = GameHost.Start();
+        data.AddHeartCount(2);
+        Engine.ApplicationPause(true);
+        Assert.Equal(2u, UserData.Parser.ParseFrom(File.ReadAllBytes(GameHost.SavePath)).HeartCount);
+
+        data.AddHeartCount(3);
+        Engine.ApplicationQuit();
+        Assert.Equal(5u, UserData.Parser.ParseFrom(File.ReadAllBytes(GameHost.SavePath)).HeartCount);
+    }
+}
