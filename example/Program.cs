@@ -4,6 +4,7 @@
 //   :frames N           runs N frames          :key KEY N      holds a key for N frames
 //   :mouse X Y          moves the mouse        :press / :release  the left mouse button
 //   :click LABEL        presses an OnGUI button
+//   :drag NAME X Y      drags the named UI element to the screen point (X, Y) and lets go
 //   :scene NAME         loads a scene          :call Type.Method args...  a call as the Lua UI makes it
 //   :pause / :resume / :focus / :blur          the application callbacks
 //   :quit               sends OnApplicationQuit and ends
@@ -11,6 +12,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 
 static class Program
@@ -55,6 +57,7 @@ static class Program
             case ":press": Input.SetMouseButton(0, true); Frames(1); break;
             case ":release": Input.SetMouseButton(0, false); Frames(1); break;
             case ":click": GUILayout.Press(line.Substring(7)); Frames(1); break;
+            case ":drag": Drag(GameObject.Find(w[1]), float.Parse(w[2]), float.Parse(w[3])); break;
             case ":scene": SceneManager.LoadScene(w[1]); Frames(1); break;
             case ":pause": Engine.ApplicationPause(true); break;
             case ":resume": Engine.ApplicationPause(false); break;
@@ -79,6 +82,20 @@ static class Program
             Engine.Frame(dt);
             System.Threading.Thread.Sleep((int)(dt * 1000));
         }
+    }
+
+    // As the event system does: pointer down on the element, the pointer moved to (x, y) with a drag
+    // event, then pointer up unless the element is gone; tells whether it is still there.
+    static void Drag(GameObject go, float x, float y)
+    {
+        PointerEventData data = new PointerEventData();
+        go.GetComponent<IPointerDownHandler>().OnPointerDown(data);
+        Input.mousePosition = new Vector3(x, y, 0);
+        go.GetComponent<IDragHandler>().OnDrag(data);
+        Frames(2);
+        if (go) go.GetComponent<IPointerUpHandler>().OnPointerUp(data);
+        Frames(1);
+        Console.WriteLine("= " + (go ? "released" : "taken"));
     }
 
     // Type.Method args: static, else on the scene's instance, GetInstance() or Instance.

@@ -34,5 +34,15 @@ public static class Scenes
             new GameObject("UITopCanvas");
             new GameObject("SpawnSprite").AddComponent<SpawnSprite_CatUI>();
         });
+        SceneManager.Register("ColorNumberLevel", () => Object.Instantiate(Resources.Load<GameObject>("ColorNumber/ColorNumberLevel")));
+        SceneManager.Register("FinishLevel", () =>
+        {
+            // As the Lua FinishCtrl opens the finish screen: 3 hearts won, 7 of 10 before.
+            GameObject view = (GameObject)LuaFramework.LuaHelper.GetResManager().LoadAssetByAssetName("UI/Finish/FinishPanel", ".prefab", "Assets/Content/Prefabs/AB_Prefab", "");
+            RedHeartFlyAnimCtrl.iRedHeartStart = 7;
+            RedHeartFlyAnimCtrl.iRedHeartEnd = 10;
+            RedHeartFlyAnimCtrl.iTotal = 10;
+            Object.Instantiate(view).GetComponent<RedHeartFlyAnimCtrl>().PlayFlyCupAnimEvent(3);
+        });
     }
 }

@@ -1,10 +1,20 @@
 // Stand-in for Unity's scene rendering components and layers: Camera (Camera.main is the first
-// active one), MeshRenderer, MeshFilter, RectTransform and LayerMask. Nothing is drawn.
+// active one; an orthographic view for ScreenToWorldPoint), MeshRenderer, MeshFilter, RectTransform and LayerMask. Nothing is drawn.
 namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
         public static Camera main { get { return FindObjectOfType<Camera>(); } }
+
+        // Half the view's height in world units.
+        public float orthographicSize = 5f;
+
+        // A screen point in pixels, z being the distance along the view, to world space.
+        public Vector3 ScreenToWorldPoint(Vector3 p)
+        {
+            float k = 2f * orthographicSize / Screen.height;
+            return transform.position + transform.rotation * new Vector3((p.x - Screen.width / 2f) * k, (p.y - Screen.height / 2f) * k, p.z);
+        }
     }
 
     public class MeshRenderer : Behaviour
