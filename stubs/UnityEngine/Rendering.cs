@@ -1,5 +1,6 @@
 // Stand-in for Unity's scene rendering components and layers: Camera (Camera.main is the first
-// active one; an orthographic view for ScreenToWorldPoint), MeshRenderer, MeshFilter, RectTransform and LayerMask. Nothing is drawn.
+// active one; an orthographic view for ScreenToWorldPoint), MeshRenderer, MeshFilter,
+// RectTransform and LayerMask. Nothing is drawn.
 namespace UnityEngine
 {
     public sealed class Camera : Behaviour
