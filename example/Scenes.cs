@@ -34,5 +34,19 @@ public static class Scenes
             new GameObject("UITopCanvas");
             new GameObject("SpawnSprite").AddComponent<SpawnSprite_CatUI>();
         });
+        // The sphere mode: its view (inactive until its targets are in), two targets and a camera.
+        SceneManager.Register("SphereLevel", () =>
+        {
+            new GameObject("Main Camera").AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
+            GameObject game = Object.Instantiate(Resources.Load<GameObject>("SphereLevel"));
+            foreach (int id in new[] { 100001, 100002 })
+            {
+                PolyMeshTarget target = new GameObject("PolyMeshTarget" + id).AddComponent<PolyMeshTarget>();
+                target.polyMeshTargetID = id;
+                target.polyMeshGenerator = (PolyMeshGenerator)LuaFramework.LuaHelper.GetResManager().LoadAssetByAssetName("Modelpgm/" + id, ".asset", "Assets/Content/Art/AB_Raw", "");
+                game.GetComponent<PolyGameSample_Sphere>().polyMeshTargets.Add(target);
+            }
+            game.SetActive(true);
+        });
     }
 }
