@@ -26,8 +26,13 @@ public static class Scenes
         });
         SceneManager.Register(PlayerData.GetBattleLevelName(), () =>
         {
+            // The helper is first, so leaving the level destroys it while the game it reports on is
+            // still there; it wakes once the game exists (Unity makes all scene objects, then wakes).
+            GameObject helper = new GameObject("MonoHelper");
+            helper.SetActive(false);
+            helper.AddComponent<MonoHelper>();
             new GameObject("PolyGameSample").AddComponent<PolyGameSample>();
-            new GameObject("MonoHelper").AddComponent<MonoHelper>();
+            helper.SetActive(true);
         });
         SceneManager.Register(PlayerData.GetCatLevelName(), () =>
         {
