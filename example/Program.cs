@@ -5,6 +5,7 @@
 //   :mouse X Y          moves the mouse        :press / :release  the left mouse button
 //   :click LABEL        presses an OnGUI button
 //   :scene NAME         loads a scene          :call Type.Method args...  a call as the Lua UI makes it
+//                       (a JSON object argument is written without spaces)
 //   :pause / :resume / :focus / :blur          the application callbacks
 //   :quit               sends OnApplicationQuit and ends
 using System;
@@ -102,6 +103,7 @@ static class Program
         object[] values = ps.Select((p, i) => i >= args.Length ? p.DefaultValue
             : p.ParameterType == typeof(LuaInterface.LuaFunction) ? new LuaInterface.LuaFunction()
             : p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[i])
+            : p.ParameterType == typeof(SimpleJson.JsonObject) ? SimpleJson.SimpleJson.DeserializeObject(args[i])
             : Convert.ChangeType(args[i], p.ParameterType, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
         return m.Invoke(self, values);
     }

@@ -1025,8 +1025,15 @@ public class PlayerData : MonoBehaviour
             UnityEngine.Debug.Log("IsInterstitialReady");
             if (func != null)
             {
+                // The handler stays on the event, so the flag makes it run only for this ad.
+                bool bCallback = true;
                 BELNERENAdmobManager.Instance.onInterstitialAdClosed += () =>
                 {
+                    if (!bCallback)
+                    {
+                        return;
+                    }
+                    bCallback = false;
                     UnityEngine.Debug.Log("onInterstitialAdClosed call func");
                     SDKIntergrationManager.Instance.TrackEventNameOnly("interstitial");
                     func();
@@ -1383,11 +1390,11 @@ public class PlayerData : MonoBehaviour
         // The longest subscription wins when several are active. Times are in seconds and are
         // turned into a short date.
         if (IsYearVip()) {
-            return DateWidget.ConvertLongDateTime(innerUserData.Vip3ExpireTime * 1000).ToString("d");
+            return DateWidget.ConvertLongDateTime(innerUserData.Vip3ExpireTime * 1000L).ToString("d");
         } else if (IsMonthVip()) {
-            return DateWidget.ConvertLongDateTime(innerUserData.Vip2ExpireTime * 1000).ToString("d");
+            return DateWidget.ConvertLongDateTime(innerUserData.Vip2ExpireTime * 1000L).ToString("d");
         } else if (IsWeekVip()) {
-            return DateWidget.ConvertLongDateTime(innerUserData.Vip1ExpireTime * 1000).ToString("d");
+            return DateWidget.ConvertLongDateTime(innerUserData.Vip1ExpireTime * 1000L).ToString("d");
         } else {
             return LangUtil.GetInstance().Localize("未激活");
         }
@@ -1946,14 +1953,13 @@ public class PlayerData : MonoBehaviour
                         item.Pools.RemoveAt(rd);
                         continue;
                     }
-                    // When fewer pieces are left to give than the item needs, the reply reports
-                    // the smaller count, but the player is credited the full amount needed. The
-                    // item stays in the pool.
+                    // When fewer pieces are left to give than the item needs, those are given
+                    // and the item stays in the pool.
                     if(count < requireCount)
                     {
                         ids.Add(itemId);
                         idCounts.Add(count);
-                        UnlockByPiece(itemId, requireCount);
+                        UnlockByPiece(itemId, count);
                         count = 0;
                     }
                     else {
