@@ -6,6 +6,7 @@
 //   :click LABEL        presses an OnGUI button
 //   :drag NAME X Y      drags the named UI element to the screen point (X, Y) and lets go
 //   :scene NAME         loads a scene          :call Type.Method args...  a call as the Lua UI makes it
+//                       (a JSON object argument is written without spaces)
 //   :pause / :resume / :focus / :blur          the application callbacks
 //   :quit               sends OnApplicationQuit and ends
 using System;
@@ -119,6 +120,7 @@ static class Program
         object[] values = ps.Select((p, i) => i >= args.Length ? p.DefaultValue
             : p.ParameterType == typeof(LuaInterface.LuaFunction) ? new LuaInterface.LuaFunction()
             : p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[i])
+            : p.ParameterType == typeof(SimpleJson.JsonObject) ? SimpleJson.SimpleJson.DeserializeObject(args[i])
             : Convert.ChangeType(args[i], p.ParameterType, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
         return m.Invoke(self, values);
     }
