@@ -1,0 +1,82 @@
+using System;
+using System.IO;
+using System.Reflection;
+using LuaInterface;
+using PolyClient;
+using Xunit;
+
+public class ShopTests
+{
+    // What the game asks of the stand-ins (Lua UI, dialogs, store) while the action runs.
+    static string Calls(Action action)
+    {
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try { action(); }
+        finally { Console.SetOut(console); }
+        return log.ToString();
+    }
+
+    [Fact]
+    public void ShopRequestsReachTheServerAndOnlyAPaidPurchaseRewards()
+    {
+        GameServerFixture.Start();
+        try
+        {
+            // A new ledger, as on a first run: an earlier test's Start may have cut off its post.
+            typeof(AccountBook).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            PlayerData data = GameHost.Start();
+            Assert.True(GameHost.RunUntil(() => ClientApp.Instance.IsWebMode(), 30));
+            bool? bought = null;
+            LuaFunction func = new LuaFunction(args => bought = (bool)args[0]);
+            data.BuySpiritItem(5, func);
+            Assert.True(bought);
+            Assert.Equal(1, func.DisposeCount);
+
+            string calls = Calls(() => data.BuyIAPItem("gp.diamond_60"));
+            Assert.Contains("CloseLoadingDialog", calls);
+            Assert.Contains("MessageBoxYesCtrl.PopMessageBox(", calls);
+            Assert.Contains("ReportBuyDiamond(PaymentDeclined)", calls);
+            Assert.Equal(0, data.GetDiamondCount());
+
+            calls = Calls(() => IAPButtonStoreManager.Instance.CompletePurchase("gp.diamond_60", "t1", "receipt"));
+            Assert.Contains("MainBarCtrl.RefreshResourceUI", calls);
+            Assert.Equal(120, data.GetDiamondCount());
+            Assert.True(data.GetHasBuy(201));
+            // The spirit purchase and the receipt leave the ledger once the server took them.
+            Assert.True(GameHost.RunUntil(() => AccountBook.Instance.GetCachedMsgCount() == 0, 30));
+        }
+        finally
+        {
+            GameServerFixture.Stop();
+        }
+    }
+
+    [Fact]
+    public void OnlyTheFirstDiamondPurchaseIsDoubledAndAVipPurchaseSetsItsTime()
+    {
+        PlayerData data = GameHost.Start();
+        IAPButtonStoreManager.Instance.CompletePurchase("gp.diamond_60", "t1", "receipt");
+        IAPButtonStoreManager.Instance.CompletePurchase("gp.diamond_60", "t2", "receipt");
+        Assert.Equal(180, data.GetDiamondCount());
+
+        string calls = Calls(() => IAPButtonStoreManager.Instance.CompletePurchase("gp.vip_week", "t3", "receipt"));
+        Assert.Contains("MainCtrl.PurchaseVIPUpdateUI", calls);
+        Assert.InRange(data.innerUserData.Vip1ExpireTime - GameUtil.GetUtcTime(), 604790, 604801);
+        Assert.False(data.IsMonthVip());
+    }
+
+    [Fact]
+    public void AStoreCallIsHeldForOneSecondAfterTheLast()
+    {
+        PlayerData data = GameHost.Start();
+        Func<string> buy = () => Calls(() => data.BuyIAPItem("gp.diamond_60"));
+        Assert.Contains("InitiatePurchase", buy());
+        Assert.Equal("", buy());
+        GameHost.Frames(55);
+        Assert.Equal("", buy());
+        GameHost.Frames(10);
+        Assert.Contains("InitiatePurchase", buy());
+    }
+}
