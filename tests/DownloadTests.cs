@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using LuaFramework;
 using SimpleJson;
 using UnityEngine;
@@ -16,7 +15,6 @@ public class DownloadTests
     {
         File.Delete(Application.persistentDataPath + "/LocalPatchInfo.json");
         Directory.Delete(Util.DataPath, true);
-        typeof(LocalPatchInfo).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         return GameHost.Start();
     }
 
@@ -30,7 +28,7 @@ public class DownloadTests
     [Fact]
     public void OptionalContentComesFromTheCdnGroupByGroup()
     {
-        GameServerFixture.Start();
+        GameServerFixture server = GameServerFixture.Start();
         try
         {
             StartWithoutDlc().AutoDownloadDlc();
@@ -49,14 +47,14 @@ public class DownloadTests
         }
         finally
         {
-            GameServerFixture.Stop();
+            server.Dispose();
         }
     }
 
     [Fact]
     public void ARepeatSharesTheDownloadWhichIsInPlaceBeforeItsCallbacks()
     {
-        GameServerFixture.Start();
+        GameServerFixture server = GameServerFixture.Start();
         try
         {
             PlayerData data = StartWithoutDlc();
@@ -80,7 +78,7 @@ public class DownloadTests
         }
         finally
         {
-            GameServerFixture.Stop();
+            server.Dispose();
         }
     }
 
@@ -89,7 +87,7 @@ public class DownloadTests
     {
         string cdn = Directory.CreateTempSubdirectory().FullName;
         File.WriteAllText(Path.Combine(cdn, Image), "not the listed bytes");
-        GameServerFixture.Start(null, cdn);
+        GameServerFixture server = GameServerFixture.Start(null, cdn);
         try
         {
             PlayerData data = StartWithoutDlc();
@@ -112,7 +110,7 @@ public class DownloadTests
         }
         finally
         {
-            GameServerFixture.Stop();
+            server.Dispose();
             Directory.Delete(cdn, true);
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -24,12 +25,20 @@ static class GameHost
     public static string SavePath { get { return Path.Combine(Application.persistentDataPath, "playerdata.dat"); } }
 
     /// <summary>
-    /// Clears the engine and loads the launch scene; with freshSave the old save and ledger go
-    /// first, as on a first run.
+    /// Clears the engine and loads the launch scene as a new launch of the app (a new client,
+    /// ledger and download list); with freshSave the old save and ledger go first, as on a first
+    /// run.
     /// </summary>
     public static PlayerData Start(bool freshSave = true)
     {
         Engine.ClearScene(true);
+        const BindingFlags Static = BindingFlags.NonPublic | BindingFlags.Static;
+        typeof(PolyClient.ClientApp).GetField("instance", Static).SetValue(null, null);
+        typeof(PolyClient.ClientApp).GetField("hasCreated", Static).SetValue(null, false);
+        typeof(PolyClient.AccountBook).GetField("instance", Static).SetValue(null, null);
+        typeof(LuaFramework.LocalPatchInfo).GetField("instance", Static).SetValue(null, null);
+        typeof(IAPButtonStoreManager).GetField("onSuccess", Static).SetValue(null, null);
+        typeof(IAPButtonStoreManager).GetField("onFail", Static).SetValue(null, null);
         if (freshSave)
         {
             File.Delete(SavePath);

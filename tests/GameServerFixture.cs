@@ -1,79 +1,67 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
-using SimpleJson;
 using UnityEngine;
 
 /// <summary>
-/// Runs the game server stand-in (stubs/GameServer, built with the tests) on 127.0.0.1 at the port
-/// that Server.json in the output folder names, as the README starts it.
+/// Runs the game server stand-in (stubs/GameServer, built with the tests) as a child process on
+/// 127.0.0.1, at the port of the Server.json the game reads, and keeps the lines it prints.
 /// </summary>
-static class GameServerFixture
+sealed class GameServerFixture : IDisposable
 {
-    static Process server;
-
-    static GameServerFixture()
-    {
-        AppDomain.CurrentDomain.ProcessExit += (s, e) => Stop();
-    }
+    readonly Process process;
+    readonly List<string> lines = new List<string>();
 
     public static int Port
     {
         get
         {
-            string file = Application.dataPath + "/Content/Data/Json/Server.json";
-            JsonObject settings = (JsonObject)SimpleJson.SimpleJson.DeserializeObject(File.ReadAllText(file));
-            return new Uri(settings["authUrl"].ToString()).Port;
+            string url = GameUtil.GetJsonFromFile(Application.dataPath + "/Content/Data/Json/Server.json")["statusUrl"].ToString();
+            return new Uri(url).Port;
         }
     }
 
     /// <summary>
-    /// Starts the server, with a save file for its player data and a CDN folder (default
-    /// stubs/GameServer/cdn), and returns once it listens.
+    /// What the server printed so far, one request a line.
     /// </summary>
-    public static void Start(string saveFile = null, string cdnFolder = null)
+    public string Log
     {
-        Stop();
-        DirectoryInfo output = new DirectoryInfo(AppContext.BaseDirectory);
-        DirectoryInfo root = output;
-        while (!Directory.Exists(Path.Combine(root.FullName, "stubs/GameServer")))
+        get { lock (lines) return string.Join("\n", lines); }
+    }
+
+    GameServerFixture(string saveFile, string cdnFolder)
+    {
+        // Output: tests/bin/<configuration>/<framework>/; the server's is laid out alike.
+        DirectoryInfo bin = new DirectoryInfo(AppContext.BaseDirectory);
+        string root = bin.Parent.Parent.Parent.Parent.FullName;
+        string dll = Path.Combine(root, "stubs/GameServer/bin", bin.Parent.Name, bin.Name, "GameServer.dll");
+        var info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
+        foreach (string arg in new[] { dll, Port.ToString(), saveFile ?? "-", cdnFolder ?? Path.Combine(root, "stubs/GameServer/cdn") })
+            info.ArgumentList.Add(arg);
+        process = new Process { StartInfo = info };
+        process.OutputDataReceived += (s, e) => { if (e.Data != null) lock (lines) lines.Add(e.Data); };
+        process.Start();
+        process.BeginOutputReadLine();
+        for (int i = 0; i < 200 && !Log.Contains("listening") && !process.HasExited; i++) Thread.Sleep(50);
+        if (!Log.Contains("listening"))
         {
-            root = root.Parent;
-        }
-        string dir = Path.Combine(root.FullName, "stubs/GameServer");
-        ProcessStartInfo info = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet");
-        info.RedirectStandardOutput = true;
-        info.ArgumentList.Add(Path.Combine(dir, "bin", output.Parent.Name, output.Name, "GameServer.dll"));
-        info.ArgumentList.Add(Port.ToString());
-        info.ArgumentList.Add(saveFile ?? "-");
-        info.ArgumentList.Add(cdnFolder ?? Path.Combine(dir, "cdn"));
-        ManualResetEventSlim listening = new ManualResetEventSlim();
-        server = Process.Start(info);
-        server.OutputDataReceived += (s, e) =>
-        {
-            if (e.Data != null && e.Data.StartsWith("[server] listening")) listening.Set();
-        };
-        server.BeginOutputReadLine();
-        while (!listening.Wait(100))
-        {
-            if (server.HasExited)
-            {
-                Stop();
-                throw new InvalidOperationException("the game server stand-in did not start on port " + Port);
-            }
+            Stop();
+            throw new InvalidOperationException("game server did not start: " + Log);
         }
     }
 
-    public static void Stop()
+    public static GameServerFixture Start(string saveFile = null, string cdnFolder = null)
     {
-        if (server == null) return;
-        if (!server.HasExited)
-        {
-            server.Kill();
-            server.WaitForExit();
-        }
-        server.Dispose();
-        server = null;
+        return new GameServerFixture(saveFile, cdnFolder);
     }
+
+    public void Stop()
+    {
+        if (!process.HasExited) process.Kill();
+        process.WaitForExit();
+    }
+
+    public void Dispose() { Stop(); process.Dispose(); }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using LuaInterface;
 using PolyClient;
 using Xunit;
@@ -21,11 +20,9 @@ public class ShopTests
     [Fact]
     public void ShopRequestsReachTheServerAndOnlyAPaidPurchaseRewards()
     {
-        GameServerFixture.Start();
+        GameServerFixture server = GameServerFixture.Start();
         try
         {
-            // A new ledger, as on a first run: an earlier test's Start may have cut off its post.
-            typeof(AccountBook).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             PlayerData data = GameHost.Start();
             Assert.True(GameHost.RunUntil(() => ClientApp.Instance.IsWebMode(), 30));
             bool? bought = null;
@@ -49,7 +46,7 @@ public class ShopTests
         }
         finally
         {
-            GameServerFixture.Stop();
+            server.Dispose();
         }
     }
 
