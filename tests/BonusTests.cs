@@ -8,16 +8,6 @@ public class BonusTests
 {
     static uint Now { get { return (uint)GameUtil.GetUtcTime(); } }
 
-    // What the ad, analytics and Lua stand-ins were told while the action ran.
-    static string Output(Action action)
-    {
-        TextWriter old = Console.Out;
-        StringWriter text = new StringWriter();
-        Console.SetOut(text);
-        try { action(); } finally { Console.SetOut(old); }
-        return text.ToString();
-    }
-
     [Fact]
     public void LoginRebuildsHeartsAndGivesBooksCollectionsAndStarFurniture()
     {
@@ -92,10 +82,10 @@ public class BonusTests
         Assert.Equal((1, 1, 1), (first, second, firstFunc.DisposeCount));
 
         data.SetVipTime(1, Now + 600);
-        string shown = Output(() => data.WatchAds(2, 1, new LuaFunction(a => vip++)));
+        string shown = GameHost.Printed(() => data.WatchAds(2, 1, new LuaFunction(a => vip++)));
         Assert.Equal(1, vip);
         Assert.DoesNotContain("[ads]", shown);
-        Assert.Contains("[ads] ShowRewardedVideoAd(2, ", Output(() => data.WatchAds(2, 2, null)));
+        Assert.Contains("[ads] ShowRewardedVideoAd(2, ", GameHost.Printed(() => data.WatchAds(2, 2, null)));
     }
 
     [Fact]
@@ -103,7 +93,7 @@ public class BonusTests
     {
         PlayerData data = GameHost.Start();
         int first = 0, second = 0;
-        string shown = Output(() =>
+        string shown = GameHost.Printed(() =>
         {
             data.WatchInterstitialAd(100001, 2, () => first++);
             data.WatchInterstitialAd(100002, 2, () => second++);
@@ -117,9 +107,9 @@ public class BonusTests
         {
             data.SetFinishTutorial();
             data.OnJigsawItemClick(100001, 100000);
-            Assert.Contains("[ads] ShowBannerView(1, 100001", Output(data.OnBattleLevelLoaded));
+            Assert.Contains("[ads] ShowBannerView(1, 100001", GameHost.Printed(data.OnBattleLevelLoaded));
             data.SetVipTime(3, Now + 600);
-            shown = Output(() =>
+            shown = GameHost.Printed(() =>
             {
                 data.OnBattleLevelLoaded();
                 data.WatchInterstitialAd(100001, 2, () => first++);

@@ -7,17 +7,6 @@ using Xunit;
 
 public class FinishTests
 {
-    // Runs frames with standard output caught, as the Lua and sound stand-ins log there.
-    static string Frames(int count)
-    {
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try { Engine.Frames(count); }
-        finally { Console.SetOut(console); }
-        return log.ToString();
-    }
-
     [Fact]
     public void HeartsFlyToTheBarAndTheLastOneOpensTheChestAtTheTotal()
     {
@@ -26,13 +15,13 @@ public class FinishTests
         SceneManager.LoadScene("FinishLevel");
         ProgressBar bar = UnityEngine.Object.FindObjectOfType<ProgressBar>();
 
-        string log = Frames(60);
+        string log = GameHost.Printed(() => Engine.Frames(60));
         Assert.Equal(3, bar.transform.parent.parent.GetComponentsInChildren<iTween>().Length);
         Assert.DoesNotContain("comein.mp3", log);
-        log = Frames(70);
+        log = GameHost.Printed(() => Engine.Frames(70));
         Assert.Contains("[sound] PlaySoundEffect(comein.mp3, SoundEffect)", log);
         Assert.Equal(1, GameObject.Find("HeartImg").transform.childCount);
-        log += Frames(60);
+        log += GameHost.Printed(() => Engine.Frames(60));
         Assert.Equal(1f, bar.Precent);
         Assert.Contains("[lua] FinishCtrl.OnChestOpen()", log);
         Assert.DoesNotContain("OnHeartAdded", log);
@@ -52,9 +41,9 @@ public class FinishTests
         ctrl.PlayFlyCupAnimEvent(end - start);
         ProgressBar bar = ctrl.GetComponentInChildren<ProgressBar>();
 
-        string log = Frames(150);
+        string log = GameHost.Printed(() => Engine.Frames(150));
         Assert.InRange(bar.Precent, start / 10f, filled);
-        log += Frames(90);
+        log += GameHost.Printed(() => Engine.Frames(90));
         Assert.Equal(filled, bar.Precent);
         Assert.Contains(told, log);
         Assert.DoesNotContain(notTold, log);

@@ -67,6 +67,19 @@ static class GameHost
     }
 
     /// <summary>
+    /// What the stand-ins (Lua UI, ads, analytics, store, sound) printed while the action ran.
+    /// </summary>
+    public static string Printed(Action action)
+    {
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try { action(); }
+        finally { Console.SetOut(console); }
+        return log.ToString();
+    }
+
+    /// <summary>
     /// Runs a console command as the player types it.
     /// </summary>
     public static string Command(string line)

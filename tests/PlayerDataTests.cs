@@ -11,17 +11,6 @@ using Xunit;
 
 public class PlayerDataTests
 {
-    // What the stand-ins logged while the action ran.
-    static string Output(Action action)
-    {
-        TextWriter old = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try { action(); }
-        finally { Console.SetOut(old); }
-        return log.ToString();
-    }
-
     static int Sent { get { return AccountBook.Instance.GetCachedMsgCount(); } }
 
     [Fact]
@@ -78,7 +67,7 @@ public class PlayerDataTests
         PlayerData data = GameHost.Start();
         data.AddToPlayerOwnedJigsaw(100001, new List<int> { 0, 1, 2 });
         data.OnJigsawItemClick(100001, 100000);
-        string log = Output(() => GameHost.Command("EnterLevel 3"));
+        string log = GameHost.Printed(() => GameHost.Command("EnterLevel 3"));
         PolyMeshTarget target = data.GetGameSampleFromScene().GetCurrentTargetMesh();
         Assert.Equal(8, target.polyMeshGenerator._triangles.Count);
         Assert.Equal(new[] { 0, 1, 2 }, target.assembledIDList);
@@ -91,7 +80,7 @@ public class PlayerDataTests
         Assert.Equal(4, saved.GetJigsawDataByID(100001).GetTargetMeshIDAssembledList().Count);
 
         Engine.ApplicationPause(false);
-        Assert.Contains("ReportLevel(1.0, 100001, 100000, Defeat,", Output(() => GameHost.Command("EnterLevel 2")));
+        Assert.Contains("ReportLevel(1.0, 100001, 100000, Defeat,", GameHost.Printed(() => GameHost.Command("EnterLevel 2")));
     }
 
     [Fact]
@@ -109,11 +98,11 @@ public class PlayerDataTests
         Assert.True(data.IsFinishedByID(100003));
         Assert.Equal(0, data.GetHeartCount());
 
-        Assert.Contains("[lua] FinishCtrl.TestOpenFinish(True)", Output(() => GameHost.Command("Finish")));
+        Assert.Contains("[lua] FinishCtrl.TestOpenFinish(True)", GameHost.Printed(() => GameHost.Command("Finish")));
         GameHost.Command("Finish");
         Assert.Equal(DataManager.GetArtBookHeartCount(100003), data.GetHeartCount());
         Assert.True(data.GetHasDone(100003));
-        Assert.Contains("ReportLevel(1.0, 100003, 100000, Victory,", Output(() => GameHost.Command("EnterLevel 2")));
+        Assert.Contains("ReportLevel(1.0, 100003, 100000, Victory,", GameHost.Printed(() => GameHost.Command("EnterLevel 2")));
     }
 
     [Fact]
@@ -122,7 +111,7 @@ public class PlayerDataTests
         GameHost.Start();
         PelvoRiaFPSTool.Instance.StartReportFPS(3);
         // Frames at 30 and 60 fps in turn: a mean of 45 and a variance of 225.
-        string log = Output(() => { for (int i = 0; i < 30; i++) { Engine.Frame(1f / 30); Engine.Frame(1f / 60); } });
+        string log = GameHost.Printed(() => { for (int i = 0; i < 30; i++) { Engine.Frame(1f / 30); Engine.Frame(1f / 60); } });
         Match report = Regex.Match(log, @"PriviFen\.ReportFPS\(3, (.+)\)");
         Assert.InRange(float.Parse(report.Groups[1].Value), 224.9f, 225.1f);
     }
@@ -168,7 +157,7 @@ public class PlayerDataTests
         Assert.Equal(sent + 1, Sent);
 
         data.AddDiamondCount(5);
-        Assert.Contains("CMPlay.ReportConsumDiamond(3)", Output(() => data.ConsumeDiamond(3)));
+        Assert.Contains("CMPlay.ReportConsumDiamond(3)", GameHost.Printed(() => data.ConsumeDiamond(3)));
         Assert.Equal(2, data.GetDiamondCount());
 
         data.SendMsgCollectionNewTheme(100000);
@@ -229,7 +218,7 @@ public class PlayerDataTests
         Assert.True(GameUtil_Level.IsInCatLevel());
 
         GameHost.Command("ShowMain 1 1 1 0");
-        string log = Output(() => GameHost.Command("EnterLevel 3"));
+        string log = GameHost.Printed(() => GameHost.Command("EnterLevel 3"));
         GameHost.Command("ShowMain 1 1 1 1");
         Assert.Contains("[lua] MainCtrl.OnEnterJigsaw(106091, 106090)", log);
         Assert.True(GameUtil_Level.IsInBattleLevel());
@@ -250,7 +239,7 @@ public class PlayerDataTests
         PlayerData data = GameHost.Start();
         data.SetCatData(1, (uint)GameUtil.GetUtcTime() + 600);
         data.UpdateCatNotifyTime();
-        string[] log = Output(() =>
+        string[] log = GameHost.Printed(() =>
         {
             Engine.ApplicationPause(true);
             Engine.ApplicationFocus(true);
@@ -262,13 +251,13 @@ public class PlayerDataTests
         Assert.Contains("SendWithAppIcon", log[2]);
 
         FW_SystemSetting.Instance.SetNeedNotificationTime(DateTime.Now.AddMinutes(-1));
-        Assert.DoesNotContain("[notify]", Output(() => Engine.ApplicationPause(true)));
+        Assert.DoesNotContain("[notify]", GameHost.Printed(() => Engine.ApplicationPause(true)));
     }
 
     [Fact]
     public void GameEventsReachAppsFlyerThroughTheSdkManager()
     {
-        string log = Output(() =>
+        string log = GameHost.Printed(() =>
         {
             SDKIntergrationManager.Instance.TrackEvent("af_purchase", "spirit_10");
             SDKIntergrationManager.Instance.TrackEventNameOnly("video");
@@ -281,7 +270,7 @@ public class PlayerDataTests
     public void TheTermsPageOpensFromTheShippedContentOrTheWeb()
     {
         PlayerData data = GameHost.Start();
-        string log = Output(() =>
+        string log = GameHost.Printed(() =>
         {
             GameHost.Command("OpenWeb 2");
             data.OpenWebView("tos");

@@ -6,17 +6,6 @@ using Xunit;
 
 public class ShopTests
 {
-    // What the game asks of the stand-ins (Lua UI, dialogs, store) while the action runs.
-    static string Calls(Action action)
-    {
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try { action(); }
-        finally { Console.SetOut(console); }
-        return log.ToString();
-    }
-
     [Fact]
     public void ShopRequestsReachTheServerAndOnlyAPaidPurchaseRewards()
     {
@@ -31,13 +20,13 @@ public class ShopTests
             Assert.True(bought);
             Assert.Equal(1, func.DisposeCount);
 
-            string calls = Calls(() => data.BuyIAPItem("gp.diamond_60"));
+            string calls = GameHost.Printed(() => data.BuyIAPItem("gp.diamond_60"));
             Assert.Contains("CloseLoadingDialog", calls);
             Assert.Contains("MessageBoxYesCtrl.PopMessageBox(", calls);
             Assert.Contains("ReportBuyDiamond(PaymentDeclined)", calls);
             Assert.Equal(0, data.GetDiamondCount());
 
-            calls = Calls(() => IAPButtonStoreManager.Instance.CompletePurchase("gp.diamond_60", "t1", "receipt"));
+            calls = GameHost.Printed(() => IAPButtonStoreManager.Instance.CompletePurchase("gp.diamond_60", "t1", "receipt"));
             Assert.Contains("MainBarCtrl.RefreshResourceUI", calls);
             Assert.Equal(120, data.GetDiamondCount());
             Assert.True(data.GetHasBuy(201));
@@ -58,7 +47,7 @@ public class ShopTests
         IAPButtonStoreManager.Instance.CompletePurchase("gp.diamond_60", "t2", "receipt");
         Assert.Equal(180, data.GetDiamondCount());
 
-        string calls = Calls(() => IAPButtonStoreManager.Instance.CompletePurchase("gp.vip_week", "t3", "receipt"));
+        string calls = GameHost.Printed(() => IAPButtonStoreManager.Instance.CompletePurchase("gp.vip_week", "t3", "receipt"));
         Assert.Contains("MainCtrl.PurchaseVIPUpdateUI", calls);
         Assert.InRange(data.innerUserData.Vip1ExpireTime - GameUtil.GetUtcTime(), 604790, 604801);
         Assert.False(data.IsMonthVip());
@@ -68,7 +57,7 @@ public class ShopTests
     public void AStoreCallIsHeldForOneSecondAfterTheLast()
     {
         PlayerData data = GameHost.Start();
-        Func<string> buy = () => Calls(() => data.BuyIAPItem("gp.diamond_60"));
+        Func<string> buy = () => GameHost.Printed(() => data.BuyIAPItem("gp.diamond_60"));
         Assert.Contains("InitiatePurchase", buy());
         Assert.Equal("", buy());
         GameHost.Frames(55);
