@@ -150,7 +150,7 @@ namespace UnityEngine
             }
             if (b != null) StopCoroutines(b);
             c.destroyed = true;
-            if (!(c is Transform)) c.gameObject.components.RemoveAll(x => ReferenceEquals(x, c));
+            if (!(c is Transform)) c.gameObject.components.Remove(c);
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)

@@ -30,7 +30,8 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public override bool Equals(object o) { return o is Object && this == (Object)o; }
+        // Collections see each object as itself; only == treats a destroyed object as null.
+        public override bool Equals(object o) { return ReferenceEquals(this, o); }
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
