@@ -71,12 +71,11 @@ static class GameHost
     /// </summary>
     public static string Printed(Action action)
     {
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try { action(); }
-        finally { Console.SetOut(console); }
-        return log.ToString();
+        using (Printed log = new Printed())
+        {
+            action();
+            return log.ToString();
+        }
     }
 
     /// <summary>
@@ -88,4 +87,14 @@ static class GameHost
         Engine.Frame();
         return result;
     }
+}
+
+/// <summary>
+/// Catches what the stand-ins print until disposed.
+/// </summary>
+sealed class Printed : StringWriter
+{
+    readonly TextWriter old = Console.Out;
+    public Printed() { Console.SetOut(this); }
+    protected override void Dispose(bool disposing) { Console.SetOut(old); base.Dispose(disposing); }
 }

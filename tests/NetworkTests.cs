@@ -46,16 +46,6 @@ public class NetworkTests
         public void Dispose() { listener.Close(); }
     }
 
-    /// <summary>
-    /// Catches what is printed (the Lua UI layer's calls) until disposed.
-    /// </summary>
-    sealed class Printed : StringWriter
-    {
-        readonly TextWriter old = Console.Out;
-        public Printed() { Console.SetOut(this); }
-        protected override void Dispose(bool disposing) { Console.SetOut(old); base.Dispose(disposing); }
-    }
-
     // Drops the session: the next Tick reports the failure, probes the server and logs in again.
     static void Relogin()
     {
