@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The start: the launch scene's object. It creates the player data and the download manager,
-/// ticks the client every frame and hands the application's pause, focus and quit to the client.
-/// PlayerData hears them itself as a behaviour of this object.
+/// The start: the launch scene's object. It creates the player data, the download manager and the
+/// analytics SDK, ticks the client every frame and hands the application's pause, focus and quit
+/// to the client. PlayerData hears them itself as a behaviour of this object.
 /// </summary>
 public class GameMain : MonoBehaviour
 {
@@ -13,6 +13,7 @@ public class GameMain : MonoBehaviour
         gameObject.AddComponent<PlayerData>();
         PlayerData.GetInstance().ConditionalInit();
         DownloadManager downloads = UnitySingleton<DownloadManager>.Instance;
+        SDKIntergrationManager sdk = SDKIntergrationManager.Instance;
     }
 
     void Update()

@@ -20,11 +20,12 @@ public static class QuaternionHelper
     }
 
     /// <summary>
-    /// The result scales xyz by 1 over w squared; w equal to 0 makes num infinite.
+    /// The unit axis of the rotation: xyz over its length; Vector3.right when that length is
+    /// under epsilon (no rotation).
     /// </summary>
     public static Vector3 Axis(this Quaternion value)
     {
-        float num = 1f / (value.w * value.w);
+        float num = (float)System.Math.Sqrt(value.x * value.x + value.y * value.y + value.z * value.z);
         float epsilon = 0.00001f;
         if (num < epsilon)
         {
@@ -32,7 +33,7 @@ public static class QuaternionHelper
         }
         else
         {
-            return new Vector3(value.x * num, value.y * num, value.z * num);
+            return new Vector3(value.x / num, value.y / num, value.z / num);
         }
     }
 }

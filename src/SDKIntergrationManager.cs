@@ -16,7 +16,7 @@ public interface ISDKGameEvent
 }
 
 /// <summary>
-/// Sets up the analytics SDK (AppsFlyer) on first use and passes the game's events on to it.
+/// Sets up the analytics SDK (AppsFlyer) when the game starts and passes the game's events on to it.
 /// </summary>
 public class SDKIntergrationManager : SOLROREL.Singleton<SDKIntergrationManager>
 {

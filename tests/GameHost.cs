@@ -37,6 +37,7 @@ static class GameHost
         typeof(PolyClient.ClientApp).GetField("hasCreated", Static).SetValue(null, false);
         typeof(PolyClient.AccountBook).GetField("instance", Static).SetValue(null, null);
         typeof(LuaFramework.LocalPatchInfo).GetField("instance", Static).SetValue(null, null);
+        typeof(SOLROREL.Singleton<SDKIntergrationManager>).GetField("instance", Static).SetValue(null, null);
         typeof(IAPButtonStoreManager).GetField("onSuccess", Static).SetValue(null, null);
         typeof(IAPButtonStoreManager).GetField("onFail", Static).SetValue(null, null);
         if (freshSave)

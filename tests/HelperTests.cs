@@ -40,14 +40,14 @@ public class HelperTests
     {
         Vector3 axis = new Vector3(0, 0, 5);
         Quaternion q;
-        QuaternionHelper.RotationAxis(ref axis, Mathf.PI, out q);
+        QuaternionHelper.RotationAxis(ref axis, (float)System.Math.PI, out q);
         Assert.Equal(1f, q.z, 4);
         Assert.Equal(0f, q.w, 4);
 
-        Quaternion half = new Quaternion(0.5f, 0f, 0f, 0.5f);
-        Assert.Equal(new Vector3(2f, 0f, 0f), half.Axis());
-        // A huge w makes 1/w^2 fall under epsilon: the axis falls back to right.
-        Assert.Equal(Vector3.right, new Quaternion(0f, 1f, 0f, 1000f).Axis());
+        // A 90-degree turn about z has the unit z axis; no rotation falls back to right.
+        QuaternionHelper.RotationAxis(ref axis, (float)System.Math.PI / 2f, out q);
+        Assert.Equal(new Vector3(0f, 0f, 1f), q.Axis());
+        Assert.Equal(Vector3.right, Quaternion.identity.Axis());
     }
 
     [Fact]

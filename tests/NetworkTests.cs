@@ -115,7 +115,7 @@ public class NetworkTests
         Assert.Equal(key + 101, data.GetMsgKey());
         Assert.Equal(count + 1, AccountBook.Instance.GetCachedMsgCount());
 
-        Engine.ApplicationQuit();
+        // The app is killed: no pause, no quit.
         data = GameHost.Start(false);
         Assert.Equal(count + 1, AccountBook.Instance.GetCachedMsgCount());
         using (GameServerFixture server = GameServerFixture.Start())
@@ -182,7 +182,7 @@ public class NetworkTests
         {
             Relogin();
             using Printed printed = new Printed();
-            Assert.True(GameHost.RunUntil(() => printed.ToString().Contains("MessageBoxYesCtrl.PopMessageBox")));
+            Assert.True(GameHost.RunUntil(() => printed.ToString().Contains("login result: failed")));
             Assert.False(ClientApp.Instance.IsWebMode());
         }
     }

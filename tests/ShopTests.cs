@@ -47,10 +47,12 @@ public class ShopTests
         IAPButtonStoreManager.Instance.CompletePurchase("gp.diamond_60", "t2", "receipt");
         Assert.Equal(180, data.GetDiamondCount());
 
-        string calls = GameHost.Printed(() => IAPButtonStoreManager.Instance.CompletePurchase("gp.vip_week", "t3", "receipt"));
+        string calls = GameHost.Printed(() => IAPButtonStoreManager.Instance.CompletePurchase("gp.vip_month", "t3", "receipt"));
         Assert.Contains("MainCtrl.PurchaseVIPUpdateUI", calls);
-        Assert.InRange(data.innerUserData.Vip1ExpireTime - GameUtil.GetUtcTime(), 604790, 604801);
-        Assert.False(data.IsMonthVip());
+        Assert.True(data.IsMonthVip());
+        Assert.False(data.IsWeekVip());
+        Assert.InRange(data.innerUserData.Vip2ExpireTime - GameUtil.GetUtcTime(), 2591990, 2592001);
+        Assert.Equal(DateTime.Now.AddDays(30).ToString("d"), data.GetVipEndTime());
     }
 
     [Fact]

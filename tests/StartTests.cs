@@ -7,7 +7,12 @@ public class StartTests
     [Fact]
     public void FirstRunInitialisesTheSaveAndASecondStartLoadsIt()
     {
-        PlayerData data = GameHost.Start();
+        PlayerData data = null;
+        // The analytics SDK starts with the game; the first, routine login report opens no box.
+        string printed = GameHost.Printed(() => data = GameHost.Start());
+        Assert.Contains("AppsFlyer.init", printed);
+        Assert.Contains("login result: failed", printed);
+        Assert.DoesNotContain("PopMessageBox", printed);
         Assert.NotNull(data.innerUserData.PlayerSpiritInfo);
         Assert.NotNull(data.innerUserData.PCallCatBackInfo);
         Assert.True(File.Exists(GameHost.SavePath));

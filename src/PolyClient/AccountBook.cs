@@ -14,8 +14,8 @@ namespace PolyClient
     /// with the next msg key, which the player data keeps, so the server can tell a message sent
     /// again from a new one. While ClientApp is in web mode the oldest message is posted to the
     /// game server, one at a time, and dropped once the server answers code 200. The queue is
-    /// written to persistentDataPath on quit and when the app goes to the background, and read
-    /// back on first use.
+    /// written to persistentDataPath when a message is recorded or dropped, on quit and when the
+    /// app goes to the background, and read back on first use.
     /// </summary>
     public class AccountBook
     {
@@ -65,6 +65,7 @@ namespace PolyClient
             msg.msgId = msgId;
             msg.data = data == null ? null : data.ToString();
             msgs.Add(msg);
+            Save();
             if (player != null)
             {
                 player.SetMsgKey(msgKey);
@@ -141,6 +142,7 @@ namespace PolyClient
             if (bDone)
             {
                 msgs.Remove(msg);
+                Save();
             }
             else
             {

@@ -42,8 +42,8 @@ namespace PolyClient
         }
 
         /// <summary>
-        /// A login goes on to the main level; a failed one tells the player the server is not
-        /// reachable.
+        /// A login goes on to the main level; a failed one is only noted, and the screen stays
+        /// for the next try.
         /// </summary>
         public void OnLoginResult(bool bSuccess)
         {
@@ -51,9 +51,9 @@ namespace PolyClient
             {
                 GameUtil_Level.GotoMainLevel();
             }
-            else if (PlayerData.GetInstance() != null)
+            else
             {
-                PlayerData.GetInstance().PopNoNet();
+                Debug.Log("login result: failed");
             }
         }
     }

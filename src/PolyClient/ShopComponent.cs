@@ -100,11 +100,11 @@ namespace PolyClient
                     }
                     else if (vipType == 2)
                     {
-                        innerData["vip1"] = GameUtil.GetUtcTime() + 2592000d;
+                        innerData["vip2"] = GameUtil.GetUtcTime() + 2592000d;
                     }
                     else if (vipType == 3)
                     {
-                        innerData["vip1"] = GameUtil.GetUtcTime() + 31104000d;
+                        innerData["vip3"] = GameUtil.GetUtcTime() + 31104000d;
                     }
                 }
             }
