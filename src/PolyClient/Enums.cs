@@ -32,8 +32,6 @@ namespace Code
         OP_CLAIM_LOGIN_BONUS = 21,
         OP_IAP_PURCHASE = 22,
         OP_PURCHASE = 23,
-        // Sent as the number 24 by PlayerData's QueryArtbook console command.
-        OP_ARTBOOK_QUERY = 24,
         OP_UPDATE_CALL_CAT_BACK_INFO = 25,
         OP_UNLOCK_FURNITURE = 26,
         OP_UPDATE_FURNITURE_INFO = 27,

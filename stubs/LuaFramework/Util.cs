@@ -11,8 +11,8 @@ namespace LuaFramework
 {
     public class Util
     {
-        // Off when the setting NET_AVAILABLE is "0"; the host may also set it.
-        public static bool NetAvailable { get; set; } = Environment.GetEnvironmentVariable("NET_AVAILABLE") != "0";
+        // The host may turn it off.
+        public static bool NetAvailable { get; set; } = true;
 
         // Downloaded content: a folder under persistentDataPath, ending with '/'.
         public static string DataPath

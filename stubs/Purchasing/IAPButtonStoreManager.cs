@@ -29,7 +29,7 @@ public class IAPButtonStoreManager
     }
 
     // For tests only: reports a paid purchase as the store would.
-    public void CompletePurchase(string productID, string transactionID, string receipt)
+    internal void CompletePurchase(string productID, string transactionID, string receipt)
     {
         Console.WriteLine("[iap] CompletePurchase(" + productID + ", " + transactionID + ")");
         if (onSuccess != null) onSuccess(productID, transactionID, receipt);

@@ -39,7 +39,6 @@ namespace UnityEngine
             GUILayoutHost();
             Input.EndFrame();
             DestroyPending();
-            Time.frameCount++;
         }
 
         public static void Frames(int count, float dt = 1f / 60f) { for (int i = 0; i < count; i++) Frame(dt); }
@@ -65,14 +64,14 @@ namespace UnityEngine
         }
 
         // Every live behaviour of an active object, in creation order.
-        public static IEnumerable<MonoBehaviour> Live()
+        internal static IEnumerable<MonoBehaviour> Live()
         {
             return objects.ToArray().Where(go => !go.destroyed && go.activeInHierarchy)
                 .SelectMany(go => go.components.ToArray()).OfType<MonoBehaviour>()
                 .Where(b => !b.destroyed && b.enabled && b.awoken).ToArray();
         }
 
-        public static void SendAll(string message, params object[] args)
+        internal static void SendAll(string message, params object[] args)
         {
             foreach (MonoBehaviour b in Live()) Send(b, message, args);
         }
@@ -269,18 +268,17 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static float timeScale { get; set; } = 1f;
-        public static int frameCount { get; internal set; }
     }
 
     public enum KeyCode
     {
-        None, Space, BackQuote, M, P, R, T, UpArrow, DownArrow, RightArrow, LeftArrow
+        None, BackQuote, M, R, UpArrow, DownArrow, RightArrow, LeftArrow
     }
 
     // Input as the host drives it: keys and mouse buttons pressed and released between frames.
     public static class Input
     {
-        static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
         static HashSet<int> mouseHeld = new HashSet<int>(), mouseDown = new HashSet<int>(), mouseUp = new HashSet<int>();
 
         public static Vector3 mousePosition { get; set; }
@@ -289,7 +287,7 @@ namespace UnityEngine
         public static void SetKey(KeyCode key, bool pressed)
         {
             if (pressed && held.Add(key)) down.Add(key);
-            if (!pressed && held.Remove(key)) up.Add(key);
+            if (!pressed) held.Remove(key);
         }
 
         public static void SetMouseButton(int button, bool pressed)
@@ -300,14 +298,12 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-        public static bool GetMouseButton(int button) { return mouseHeld.Contains(button); }
         public static bool GetMouseButtonDown(int button) { return mouseDown.Contains(button); }
         public static bool GetMouseButtonUp(int button) { return mouseUp.Contains(button); }
 
         internal static void EndFrame()
         {
-            down.Clear(); up.Clear(); mouseDown.Clear(); mouseUp.Clear();
+            down.Clear(); mouseDown.Clear(); mouseUp.Clear();
         }
     }
 
@@ -339,19 +335,18 @@ namespace UnityEngine
 
         public static string persistentDataPath
         {
-            get { return Folder(ref persistent, "UNITY_PERSISTENT_DATA", "PersistentData"); }
+            get { return Folder(ref persistent, Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA"), "PersistentData"); }
             set { persistent = value; }
         }
 
         public static string temporaryCachePath
         {
-            get { return Folder(ref cache, "UNITY_TEMPORARY_CACHE", "TemporaryCache"); }
-            set { cache = value; }
+            get { return Folder(ref cache, null, "TemporaryCache"); }
         }
 
         static string Folder(ref string path, string setting, string name)
         {
-            if (path == null) path = Environment.GetEnvironmentVariable(setting) ?? Path.Combine(dataPath, name);
+            if (path == null) path = setting ?? Path.Combine(dataPath, name);
             Directory.CreateDirectory(path);
             return path;
         }

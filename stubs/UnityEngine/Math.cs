@@ -217,8 +217,6 @@ namespace UnityEngine
     {
         static System.Random rng = new System.Random();
 
-        public static void InitState(int seed) { rng = new System.Random(seed); }
-
         // Both ends included.
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 

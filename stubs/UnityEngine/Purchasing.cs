@@ -2,9 +2,9 @@
 // purchase failure report carries: the product, its definition and type, and the reason.
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
+    public enum ProductType { Consumable, Subscription }
 
-    public enum PurchaseFailureReason { PaymentDeclined, UserCancelled, Unknown }
+    public enum PurchaseFailureReason { PaymentDeclined }
 
     public class ProductDefinition
     {
