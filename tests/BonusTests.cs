@@ -64,7 +64,9 @@ public class BonusTests
         Assert.Equal(1, data.GetNextClaimIndex());
         data.UpdateNextClaimIndex();
         Assert.Equal((2, 1), (data.GetNextClaimIndex(), data.GetLastClaimIndex()));
-        Assert.True(data.GetNextClaimTime() > Now);
+        // The next claim waits for the next UTC midnight.
+        Assert.InRange(data.GetNextClaimTime() - Now, 0, 86400);
+        Assert.Equal(0, data.GetNextClaimTime() % 86400);
         Assert.Equal(1, data.GetCurChestBoxID());
     }
 

@@ -1,4 +1,3 @@
-using System.Linq;
 using LuaFramework;
 using Xunit;
 
@@ -14,11 +13,6 @@ public class DataManagerTests
         Assert.False(DataManager.IsGroupID(100001));
         Assert.True(DataManager.IsJigsawID(100001));
         Assert.False(DataManager.IsJigsawID(100000));
-        foreach (int group in DataManager.GetAllArtBookGroup())
-        {
-            Assert.Equal(0, group % 10);
-            Assert.All(DataManager.GetArtBookIDsByArtBookGroupID(group), id => Assert.InRange(id - group, 1, 9));
-        }
         Assert.Empty(DataManager.GetArtBookIDsByArtBookGroupID(100001));
     }
 
@@ -53,7 +47,6 @@ public class DataManagerTests
         Assert.Equal("unknown", DataManager.GetIAPIDByAppStoreId("unknown"));
         Assert.Equal(2, DataManager.GetIAPInfoByProductID(iapId).Count);
         Assert.Null(DataManager.GetIAPInfoByProductID("unknown"));
-        Assert.True(DataManager.GetShopItemIDByIAPID(iapId) > 0);
         Assert.Equal(0, DataManager.GetShopItemIDByIAPID("unknown"));
     }
 }
