@@ -335,18 +335,22 @@ namespace UnityEngine
 
         public static string persistentDataPath
         {
-            get { return Folder(ref persistent, Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA"), "PersistentData"); }
+            get
+            {
+                if (persistent == null) persistent = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA");
+                return Folder(ref persistent, "PersistentData");
+            }
             set { persistent = value; }
         }
 
         public static string temporaryCachePath
         {
-            get { return Folder(ref cache, null, "TemporaryCache"); }
+            get { return Folder(ref cache, "TemporaryCache"); }
         }
 
-        static string Folder(ref string path, string setting, string name)
+        static string Folder(ref string path, string name)
         {
-            if (path == null) path = setting ?? Path.Combine(dataPath, name);
+            if (path == null) path = Path.Combine(dataPath, name);
             Directory.CreateDirectory(path);
             return path;
         }
