@@ -53,9 +53,8 @@ public class AppsFlyerIntergration : ISDKIntergration, ISDKGameEvent
         Dictionary<string, string> eventValues = new Dictionary<string, string>();
         eventValues["af_content_id"] = contentID;
         eventValues["af_currency"] = currencyType;
-        // Three decimals, so 4.99m becomes "4.990". The current culture picks the decimal
-        // separator.
-        eventValues["af_revenue"] = price.ToString("#0.000");
+        // Three decimals with a point whatever the device's locale, so 4.99m becomes "4.990".
+        eventValues["af_revenue"] = price.ToString("#0.000", System.Globalization.CultureInfo.InvariantCulture);
         eventValues["af_content_type"] = contentType;
         TrackRichEvent("af_purchase", eventValues);
     }

@@ -277,6 +277,11 @@ public class DownloadManager : UnitySingleton<DownloadManager>
             }
             bSuccess = false;
             RemoveTaskByName(fileName);
+            // Any other failure, such as a locked file, is tried again like a bad download.
+            if(!GameUtil.IsDiskFull(e))
+            {
+                AddTaskByName(task.fileName, task.func, task.tryCount - 1);
+            }
             return;
         }
 

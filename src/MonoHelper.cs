@@ -78,7 +78,7 @@ public class MonoHelper : MonoBehaviour
     }
 
     /// <summary>
-    /// Both quit and destroy call ReportLevel, so one session can report its level twice.
+    /// Both quit and destroy call ReportLevel; the level is reported by whichever comes first.
     /// </summary>
     private void OnApplicationQuit()
     {
@@ -111,6 +111,8 @@ public class MonoHelper : MonoBehaviour
         {//成功
             cplaySDK.ReportLevel("1.0", iLevelId, groupId, PriviFenSDKUtils.ReportType.Victory, ((int)runTime < 1) ? 1 : (int)runTime);
         }
+        // Reported once: a quit is followed by the destroy.
+        IsEnterNull = true;
     }
 
     private void OnBecameInvisible()

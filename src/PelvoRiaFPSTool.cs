@@ -97,17 +97,17 @@ public class PelvoRiaFPSTool : MonoBehaviour
     float m_ftimePassed;
 
     /// <summary>
-    /// Both lists share one frame counter. Each frame adds timeScale/deltaTime, and once the total
-    /// passes 1 the average is stored. For example, three frames at 60 fps sum to 3 × 60 = 180,
-    /// which averages to 60.
+    /// Both lists share one frame counter. Each frame adds its deltaTime, and once the total
+    /// passes FPSInterval the frames over that time are stored. For example, 61 frames at 60 fps
+    /// take about 1.02 s, which gives 60.
     /// </summary>
     float getFps(List<float> lst)
     {
         m_iTmpFrames++;
-        m_ftimePassed += (Time.timeScale / Time.deltaTime);
+        m_ftimePassed += Time.deltaTime;
         if (m_ftimePassed > FPSInterval)
         {
-            m_iFps = m_ftimePassed / m_iTmpFrames;
+            m_iFps = m_iTmpFrames / m_ftimePassed;
             m_iTmpFrames = 0;
             m_ftimePassed = 0;
             lst.Add(m_iFps);

@@ -79,9 +79,9 @@ public class PiecesManager : MonoBehaviour
         {
             row++;
         }
-        // An odd count centres the grid on whole units and an even count shifts it by half a unit;
+        // An odd side centres the grid on whole units and an even side shifts it by half a unit;
         // for example 9 pieces on side 3 put index 0 at (-1, 1, 1).
-        if (PiecesCount%2!=0)
+        if (row%2!=0)
         {
              go.transform.localPosition = new Vector3(positionNum % row - row/2, 1, -positionNum / row + row/2);
         }

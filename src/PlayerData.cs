@@ -51,6 +51,9 @@ public class PlayerData : MonoBehaviour
     private List<int> newGetBookList = new List<int>();
     private string ChoosedButtonName = string.Empty;
 
+    private System.Action rewardVideoHandler;
+    private System.Action interstitialClosedHandler;
+
     private float IAPTime = 0;
     private float IAPInterval = 1;
     private bool CanIAP = true;
@@ -102,12 +105,15 @@ public class PlayerData : MonoBehaviour
 
     private void DoSaveLocal() {
         try {
-            // FileMode.Create truncates the old file, and any write error is swallowed, so a
-            // failed save leaves no trace and can leave a partial file.
-            using (Stream file = File.Open(GetPlayerDataFilePath(), FileMode.Create)) {
+            // The data is written to a temporary file that then replaces the save, so a failed
+            // write leaves the last good save, and the save stays pending for the next frame.
+            string path = GetPlayerDataFilePath();
+            using (Stream file = File.Open(path + ".tmp", FileMode.Create)) {
                 InnerData.WriteTo(file);
             }
+            File.Move(path + ".tmp", path, true);
         } catch(Exception) {
+            bNeedSave = true;
         }
     }
 
@@ -115,11 +121,18 @@ public class PlayerData : MonoBehaviour
 	{
         string path = GetPlayerDataFilePath();
         if (File.Exists(path)) {
-            using (Stream file = File.OpenRead(path)) {
-                // The parsed data replaces the empty UserData made in Awake. If no file exists,
-                // that empty data stays until ConditionalInit or the server fills it.
-                InnerData = UserData.Parser.ParseFrom(file);
-                InnerData.AfterConstruction();
+            try {
+                using (Stream file = File.OpenRead(path)) {
+                    // The parsed data replaces the empty UserData made in Awake. If no file exists,
+                    // that empty data stays until ConditionalInit or the server fills it.
+                    InnerData = UserData.Parser.ParseFrom(file);
+                    InnerData.AfterConstruction();
+                }
+            } catch (InvalidProtocolBufferException) {
+                // A file that cannot be read (a cut-off save) counts as none, so ConditionalInit
+                // sets the data up again.
+                InnerData = new UserData();
+                File.Delete(path);
             }
         }
     }
@@ -454,6 +467,8 @@ public class PlayerData : MonoBehaviour
         int idCount = 0;
         if(param.Length >= 1) {
             ID = System.Convert.ToInt32(param[0]);
+        }
+        if(param.Length >= 2) {
             idCount = System.Convert.ToInt32(param[1]);
         }
         // Marks pieces 0 to count − 1 as assembled.
@@ -662,8 +677,8 @@ public class PlayerData : MonoBehaviour
         // The flag is cleared only after the write, so a save requested during the write is not
         // lost in this frame.
         if (bNeedSave) {
-            DoSaveLocal();
             bNeedSave = false;
+            DoSaveLocal();
         }
 
 
@@ -816,11 +831,12 @@ public class PlayerData : MonoBehaviour
             }
             else {
                 PolyClient.ClientApp.Instance.UnlockArtbook(id, func);
+                // UnlockArtbook calls and disposes it.
+                func = null;
             } 
             SaveLocal();
         }
-        // The Lua function is disposed here in every case. With bAuto false, it is also handed to
-        // UnlockArtbook.
+        // The Lua function is disposed here unless it was handed to UnlockArtbook.
         if (func != null)
         {
             func.Dispose();
@@ -970,9 +986,11 @@ public class PlayerData : MonoBehaviour
         bool bCallback = true;
         //callback
         if (BELNERENAdmobManager.Instance.IsRewardedVideoReady()) {
-            // The handler is added to the ad manager's event and never removed. The bCallback flag
-            // makes each request reward only once, even if the event fires again.
-            BELNERENAdmobManager.Instance.onRewardVideoReward += ()=>{
+            // Only this request's handler stays on the ad manager's event: the one an earlier
+            // request left (its video closed without a reward) is taken off first. The bCallback
+            // flag makes each request reward only once, even if the event fires again.
+            BELNERENAdmobManager.Instance.onRewardVideoReward -= rewardVideoHandler;
+            rewardVideoHandler = ()=>{
                 if (bCallback) {
                     bCallback = false;
                     SDKIntergrationManager.Instance.TrackEventNameOnly("video");
@@ -983,6 +1001,7 @@ public class PlayerData : MonoBehaviour
                     });
                 }
             };
+            BELNERENAdmobManager.Instance.onRewardVideoReward += rewardVideoHandler;
             BELNERENAdmobManager.Instance.ShowRewardedVideoAd(type, id, 0, 0);
             return true;
         } else {
@@ -1023,11 +1042,13 @@ public class PlayerData : MonoBehaviour
         if (BELNERENAdmobManager.Instance.IsInterstitialReady())
         {
             UnityEngine.Debug.Log("IsInterstitialReady");
+            // The last ad's handler is taken off, and the flag makes this one run only once.
+            BELNERENAdmobManager.Instance.onInterstitialAdClosed -= interstitialClosedHandler;
+            interstitialClosedHandler = null;
             if (func != null)
             {
-                // The handler stays on the event, so the flag makes it run only for this ad.
                 bool bCallback = true;
-                BELNERENAdmobManager.Instance.onInterstitialAdClosed += () =>
+                interstitialClosedHandler = () =>
                 {
                     if (!bCallback)
                     {
@@ -1038,6 +1059,7 @@ public class PlayerData : MonoBehaviour
                     SDKIntergrationManager.Instance.TrackEventNameOnly("interstitial");
                     func();
                 };
+                BELNERENAdmobManager.Instance.onInterstitialAdClosed += interstitialClosedHandler;
             }
             BELNERENAdmobManager.Instance.ShowInterstitialAd(type, id, remindCatBack, 0);
         }
@@ -2040,9 +2062,8 @@ public class PlayerData : MonoBehaviour
             if (validPool.Count == 0) {
                 break;
             }
-            // The upper bound here is Count − 1. The bound used when drawing from the pool is
-            // Count, so the two depend on whether GetRandomInRange includes its upper end.
-            int rd = GameUtil.GetRandomInRange(0, validPool.Count - 1);
+            // GetRandomInRange leaves out its upper end, so Count lets every candidate be drawn.
+            int rd = GameUtil.GetRandomInRange(0, validPool.Count);
             result.Add(validPool[rd]);
             validPool.RemoveAt(rd);
         }
@@ -2245,8 +2266,8 @@ public class PlayerData : MonoBehaviour
         // On going to the background, the pending save is written now, because Update may not run
         // again before the app is stopped.
         if (!bActive && bNeedSave) {
-            DoSaveLocal();
             bNeedSave = false;
+            DoSaveLocal();
         }
     }
 

@@ -30,13 +30,15 @@ public class PolyCameraController_Sphere : MonoBehaviour
         {
             mainCamera.RotateAround(rotatePoint, Vector3.up, (currentpos.x - lastframepos.x)*Time.deltaTime*RotateSpeed);
         }
-        // The position is read again after the yaw, so the pitch pivots on the updated camera.
+        // The pitch turns about the camera's own right axis through the point, so after a yaw the
+        // view still tilts and does not roll.
         var rotatePoint2 = mainCamera.position;
+        rotatePoint2.x = _rotateAroundPoint.x;
         rotatePoint2.y = _rotateAroundPoint.y;
         rotatePoint2.z = _rotateAroundPoint.z;
         if (Mathf.Abs(currentpos.y - lastframepos.y) > 3)
         {
-            mainCamera.RotateAround(rotatePoint2, Vector3.right,(currentpos.y - lastframepos.y)*Time.deltaTime*RotateSpeed);
+            mainCamera.RotateAround(rotatePoint2, mainCamera.right,(currentpos.y - lastframepos.y)*Time.deltaTime*RotateSpeed);
         }
     }
 

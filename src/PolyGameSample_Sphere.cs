@@ -304,9 +304,9 @@ public class PolyGameSample_Sphere : MonoBehaviour
     private void OnTotalPiecesRevert()
     {
         revetPiecesCount++;
-        // Hidden pivot pieces are children too but never raise onPieceRevert, so this count only
-        // matches when both counts are equal.
-        if (revetPiecesCount == meshPieces.transform.childCount)
+        // Only the visible pieces, one a triangle, raise onPieceRevert; the hidden pivot pieces
+        // are children too, so the count is of the triangles.
+        if (revetPiecesCount == meshTarget.polyMeshGenerator._triangles.Count)
         {
             if (!bRotateFinished)
             {

@@ -141,13 +141,16 @@ public class PolyPiecePreview_Sphere : MonoBehaviour
 
         if (bRevetToStartState)
         {
-            // Once lerpPercent reaches 1, onPieceRevert fires on every later frame, so the counter
-            // keeps rising past childCount.
+            // Once lerpPercent reaches 1, the piece is put exactly on its target and onPieceRevert
+            // fires; the handler is then dropped, so the revert is reported once.
             if (lerpPercent >= 1)
             {
                 if (onPieceRevert != null)
                 {
+                    transform.position = _startPosition;
+                    transform.rotation = _startRotation;
                     onPieceRevert();
+                    onPieceRevert = null;
                 }
             }
             else
@@ -216,8 +219,8 @@ public class PolyPiecePreview_Sphere : MonoBehaviour
 
     /// <summary>
     /// The lerp starts from where the piece is now. If the cube is upside down, the target is
-    /// mirrored through the middle point and rolled to z = 180, to match the end animation that
-    /// turns the whole shape.
+    /// mirrored through the middle point in x and y and rolled to z = 180, to match the end
+    /// animation that turns the whole shape about z.
     /// </summary>
     public void OnAssembledSuccess(bool brotate)
     {
@@ -233,7 +236,6 @@ public class PolyPiecePreview_Sphere : MonoBehaviour
             var middlePoint = gameRule.MeshMiddlePoint();
             tempPos.x = middlePoint.x - (tempPos.x - middlePoint.x);
             tempPos.y = middlePoint.y - (tempPos.y - middlePoint.y);
-            tempPos.z = middlePoint.z - (tempPos.z - middlePoint.z);
             _startPosition = tempPos;
         }   
 

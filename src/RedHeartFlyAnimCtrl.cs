@@ -118,7 +118,9 @@ public class RedHeartFlyAnimCtrl : MonoBehaviour {
 		foreach (GameObject obj in cupObjs)
 		{
 			obj.SetActive(false);
+			Destroy(obj);
 		}
+		cupObjs.Clear();
 
 		// Once the end count reaches the total, the bar fills only up to total and then opens the
 		// chest; start 8, end 12, total 10 animates from 8 to 10.

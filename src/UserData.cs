@@ -456,8 +456,8 @@ public sealed class JigsawData : pb::IMessage<JigsawData> {
   }
   /// <summary>
   /// Adopts target's state only when target holds at least one id missing from this view. A target
-  /// whose ids are all present leaves this object unchanged and returns false. After adoption both
-  /// objects refer to the same view list and BitArray.
+  /// whose ids are all present leaves this object unchanged and returns false. After adoption this
+  /// object has its own copy of the view list.
   /// </summary>
   public bool OverrideByTarget(JigsawData target)
   {
@@ -468,7 +468,7 @@ public sealed class JigsawData : pb::IMessage<JigsawData> {
         AssembledIDList.Clear();
         AssembledIDList.AddRange(target.AssembledIDList);
         AssembledIDListData = target.AssembledIDListData;
-        AssembledIDListView = target.AssembledIDListView;
+        AssembledIDListView = new scg::List<int>(target.AssembledIDListView);
         return true;
       }
     }
@@ -496,8 +496,7 @@ public sealed class JigsawData : pb::IMessage<JigsawData> {
       return false;
     }
     AssembledIDListView.AddRange(assembledIDList);
-    // The AddRange above runs on the old list, so a list shared through OverrideByTarget gets the
-    // new ids too. Distinct then removes duplicates and gives this object a list of its own.
+    // Distinct removes the duplicates that the AddRange above may add.
     AssembledIDListView = AssembledIDListView.Distinct().ToList();
     ConstructFromView();
     return true;

@@ -37,7 +37,7 @@ class Vector2JsonHelper
     /// </summary>
     public static string Vec3ToJson(Vector3 vec3)
     {
-        return string.Format("{0:F2}, {1:F2}", vec3.x, vec3.y);
+        return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:F2}, {1:F2}", vec3.x, vec3.y);
     }
 
     public static JsonArray Vec3ArrayToJson(Vector3[] vec3s)

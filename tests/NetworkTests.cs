@@ -186,4 +186,20 @@ public class NetworkTests
             Assert.False(ClientApp.Instance.IsWebMode());
         }
     }
+
+    [Fact]
+    public void AQueuedCallRunsOnceEvenWhenItThrowsAndOneItQueuesRunsOnTheNextTick()
+    {
+        GameHost.Start();
+        int runs = 0, queued = 0;
+        ClientApp.Instance.RunFunc(null, p =>
+        {
+            runs++;
+            ClientApp.Instance.RunFunc(null, q => queued++);
+            throw new InvalidOperationException("callback failed");
+        });
+        GameHost.Frames(3);
+        Assert.Equal(1, runs);
+        Assert.Equal(1, queued);
+    }
 }

@@ -53,7 +53,7 @@ public class PlayerDataTests
         data.UnlockOwnedJigsawByID(100003, false, server);
         Assert.Equal(2, answers.Count);
         Assert.Equal(sent + 1, Sent);
-        Assert.True(server.DisposeCount > 0);
+        Assert.Equal(1, server.DisposeCount);
 
         LuaFunction owned = new LuaFunction(a => answers.Add(a[0]));
         data.UnlockOwnedJigsawByID(100003, false, owned);
@@ -110,10 +110,17 @@ public class PlayerDataTests
     {
         GameHost.Start();
         PelvoRiaFPSTool.Instance.StartReportFPS(3);
-        // Frames at 30 and 60 fps in turn: a mean of 45 and a variance of 225.
-        string log = GameHost.Printed(() => { for (int i = 0; i < 30; i++) { Engine.Frame(1f / 30); Engine.Frame(1f / 60); } });
+        // A paused frame (no time passes), then seconds at 16 and 64 fps in turn: one sample a
+        // second, a mean of about 40 and a variance of about 575.
+        string log = GameHost.Printed(() =>
+        {
+            Time.timeScale = 0;
+            Engine.Frame();
+            Time.timeScale = 1;
+            for (int i = 0; i < 30; i++) { Engine.Frames(17, 1f / 16); Engine.Frames(65, 1f / 64); }
+        });
         Match report = Regex.Match(log, @"PriviFen\.ReportFPS\(3, (.+)\)");
-        Assert.InRange(float.Parse(report.Groups[1].Value), 224.9f, 225.1f);
+        Assert.InRange(float.Parse(report.Groups[1].Value), 574f, 577f);
     }
 
     [Fact]
@@ -263,7 +270,13 @@ public class PlayerDataTests
         {
             SDKIntergrationManager.Instance.TrackEvent("af_purchase", "spirit_10");
             SDKIntergrationManager.Instance.TrackEventNameOnly("video");
+            // A purchase's revenue has a decimal point on a device that writes a comma.
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            new AppsFlyerIntergration().TrackPurchaseEvent("t1", "diamond_60", 4.99m, "USD", "diamond");
+            System.Globalization.CultureInfo.CurrentCulture = culture;
         });
+        Assert.Contains("af_revenue: 4.990", log);
         Assert.Contains("AppsFlyer.trackRichEvent(af_purchase, {value: spirit_10})", log);
         Assert.Contains("AppsFlyer.trackRichEvent(video, {value:  })", log);
     }

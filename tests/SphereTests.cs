@@ -86,10 +86,18 @@ public class SphereTests
     public void RevertedPiecesLandOnTheirTrianglesAndUpsideDownTheShapeIsTurned(bool upsideDown)
     {
         Load();
+        // Each piece's start place, its random depth included.
+        System.Reflection.FieldInfo start = typeof(PolyPiecePreview_Sphere).GetField("_startPosition", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        Transform piece = pieces.Find("Preview0");
+        Vector3 startPosition = (Vector3)start.GetValue(piece.GetComponent<PolyPiecePreview_Sphere>());
         cube.rotation = Quaternion.Euler(0, 0, upsideDown ? 180 : 0);
+        // Frames of 0.3 s: the revert's last step lands on the target.
+        Engine.Frames(5, 0.3f);
+        if (!upsideDown) Assert.Equal(startPosition, piece.position);
         GameHost.Frames(150);
         Assert.Equal(upsideDown ? 180 : 0, pieces.eulerAngles.z, 0);
         AssertPiecesOnTheirTriangles();
+        Assert.Equal(startPosition.z, piece.position.z, 3);
         Assert.True(PressNext());
     }
 
@@ -97,16 +105,12 @@ public class SphereTests
     public void NextShowsOnceRevertReportsReachTheChildCount()
     {
         Load();
-        // R snaps every visible piece back and each reports once: 8 reports for 16 children.
-        Input.SetKey(KeyCode.R, true);
-        GameHost.Frames(1);
-        Input.SetKey(KeyCode.R, false);
         Assert.False(PressNext());
-        AssertPiecesOnTheirTriangles();
-
+        // R snaps every visible piece back and each reports once: 8 reports, one a triangle.
         Input.SetKey(KeyCode.R, true);
         GameHost.Frames(1);
         Input.SetKey(KeyCode.R, false);
+        AssertPiecesOnTheirTriangles();
         Assert.True(PressNext());
     }
 }

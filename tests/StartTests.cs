@@ -21,6 +21,13 @@ public class StartTests
         GameHost.Frames(1);
         data = GameHost.Start(false);
         Assert.Equal(4, data.GetHeartCount());
+
+        // A save cut off by a failed write counts as none: the data is set up again.
+        byte[] save = File.ReadAllBytes(GameHost.SavePath);
+        File.WriteAllBytes(GameHost.SavePath, save[..^1]);
+        data = GameHost.Start(false);
+        Assert.NotNull(data.innerUserData.PlayerSpiritInfo);
+        Assert.Equal(0, data.GetHeartCount());
     }
 
     [Fact]

@@ -139,6 +139,7 @@ namespace PolyClient
                     Debug.Log("accountbook reply: " + ex.Message);
                 }
             }
+            www.Dispose();
             if (bDone)
             {
                 msgs.Remove(msg);

@@ -278,16 +278,19 @@ namespace PolyClient
             LuaFramework.LocalPatchInfo.GetInstance().Tick(deltaTime);
 
             // exec main func
+            // The list is emptied before the calls, so a call that throws is not run again and one
+            // that queues another leaves it for the next Tick.
             lock (m_lockObject)
             {
-                foreach (var info in mainFuncs)
+                var funcs = mainFuncs.ToArray();
+                mainFuncs.Clear();
+                foreach (var info in funcs)
                 {
                     if (info.func != null)
                     {
                         info.func(info.param);
                     }
                 }
-                mainFuncs.Clear();
             }
 
             // Offline, components do not tick, and queued messages stay in MsgList until web mode
@@ -644,6 +647,7 @@ namespace PolyClient
                 // the code was not 200.
                 SetGameServerStatus(true);
             }
+            www.Dispose();
             // Clearing the flag and stopping the watchdog lets the next message go out on the next
             // Tick.
             isWaitingMsg = false;
@@ -948,6 +952,7 @@ namespace PolyClient
                     SetGameServerStatus(true);
                 }
             }
+            www.Dispose();
         }
 
         private string debugLoginMsg;
@@ -986,6 +991,7 @@ namespace PolyClient
                 {
                     OnAuthLogin(www.downloadHandler.text, OnAuthLoginResult);
                 }
+                www.Dispose();
             }
         }
 
@@ -1020,6 +1026,7 @@ namespace PolyClient
                 Debug.Log(www.downloadHandler.text);
                 OnGameLogin(www.downloadHandler.text, OnLoginResult);
             }
+            www.Dispose();
         }
 
         public void OnLoginResult(bool bSuccess)
@@ -1079,6 +1086,7 @@ namespace PolyClient
         public void BeginDebugLogin()
         {
             debugLoginTime = Time.time;
+            debugLoginMsg = null;
             bDebugLogin = true;
             DebugLogin("debuglogin start");
         }

@@ -35,7 +35,7 @@ namespace UnityEngine.Networking
         public override bool isDone { get { return done; } }
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = Timeout.InfiniteTimeSpan };
 
@@ -56,6 +56,8 @@ namespace UnityEngine.Networking
         {
             return new UnityWebRequest { method = HttpMethod.Post, url = uri, content = new FormUrlEncodedContent(formData.fields) };
         }
+
+        public void Dispose() { if (content != null) content.Dispose(); }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
