@@ -674,8 +674,8 @@ public class PlayerData : MonoBehaviour
 
     void Update()
 	{
-        // The flag is cleared only after the write, so a save requested during the write is not
-        // lost in this frame.
+        // The flag is cleared before the write, so a failed write sets it again and the save is
+        // tried on the next frame.
         if (bNeedSave) {
             bNeedSave = false;
             DoSaveLocal();
@@ -1044,7 +1044,6 @@ public class PlayerData : MonoBehaviour
             UnityEngine.Debug.Log("IsInterstitialReady");
             // The last ad's handler is taken off, and the flag makes this one run only once.
             BELNERENAdmobManager.Instance.onInterstitialAdClosed -= interstitialClosedHandler;
-            interstitialClosedHandler = null;
             if (func != null)
             {
                 bool bCallback = true;
