@@ -102,7 +102,7 @@ public class SphereTests
     }
 
     [Fact]
-    public void NextShowsOnceRevertReportsReachTheChildCount()
+    public void NextShowsOnceRevertReportsReachThePieceCount()
     {
         Load();
         Assert.False(PressNext());
