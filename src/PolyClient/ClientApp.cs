@@ -19,7 +19,7 @@ namespace PolyClient
         List<Component> components;
         private string userId;
         private bool bLogin = false;
-        private bool bWebMod = false;
+        private bool bWebMode = false;
         /// <summary>
         /// -1 means a pending failure, 1 a pending success, and 0 nothing to report. Tick reports
         /// to GameLogin once and resets to 0. Starting at -1 means the first Tick reports a failed
@@ -141,7 +141,7 @@ namespace PolyClient
             return cmp.GetCdnServerUrl();
         }
 
-        public void OnAuthLogin(string result, System.Action<bool> OnLoginResult)
+        public void OnAuthLogin(string result, System.Action<bool> onLoginResult)
         {
             // Any exception from parsing, the cast to JsonObject or the login component lands in
             // the catch, and the caller then gets false.
@@ -149,7 +149,7 @@ namespace PolyClient
             {
                 JsonObject jsonResult = (JsonObject)SimpleJson.SimpleJson.DeserializeObject(result);
                 var cmp = GetComponent<LoginComponent>();
-                cmp.OnAuthLogin(jsonResult, OnLoginResult);
+                cmp.OnAuthLogin(jsonResult, onLoginResult);
             }
             catch (System.Exception ex)
             {
@@ -157,14 +157,14 @@ namespace PolyClient
                 Debug.LogFormat(str);
                 AddDebugInfo(str);
                 OnLoginFailed();
-                if (OnLoginResult != null)
+                if (onLoginResult != null)
                 {
-                    OnLoginResult(false);
+                    onLoginResult(false);
                 }
             }
         }
 
-        public void OnGameLogin(string result, System.Action<bool> OnLoginResult)
+        public void OnGameLogin(string result, System.Action<bool> onLoginResult)
         {
             try
             {
@@ -173,34 +173,34 @@ namespace PolyClient
                 // Session, URL, sequence, LOGINED state and web mode must all be set before
                 // GetPlayerData. That request passes the check in HttpGameRequest only after this
                 // setup.
-                if (cmp.OnGameLogin(jsonResult, OnLoginResult))
+                if (cmp.OnGameLogin(jsonResult, onLoginResult))
                 {
                     gameRequestUrl = cmp.GetRequestUrl();
-                    var ss = Singleton<FW_SystemSetting>.Instance;
-                    ss.SetLastServerUrl(gameRequestUrl);
+                    var setting = Singleton<FW_SystemSetting>.Instance;
+                    setting.SetLastServerUrl(gameRequestUrl);
                     // Without a sessionId in the reply, the previous session id is kept.
                     if (jsonResult.ContainsKey("sessionId"))
                     {
                         sessionId = jsonResult["sessionId"].ToString();
-                        ss.SetSessionID(sessionId);
+                        setting.SetSessionID(sessionId);
                     }
                     requestSeq = 1;
                     NetWorkChanged(NetWorkState.LOGINED);
                     isGameServerOK = true;
                     SetWebMode(true);
-                    GameLogin game = GameLogin.GetGameLogin();
-                    if (game != null)
+                    GameLogin gameLogin = GameLogin.GetGameLogin();
+                    if (gameLogin != null)
                     {
-                        game.SetLoginPhase(GameLogin.Phase.DataLogin);
+                        gameLogin.SetLoginPhase(GameLogin.Phase.DataLogin);
                     }
                     var playerCmp = GetComponent<PlayerDataComponent>();
-                    playerCmp.GetPlayerData(OnLoginResult);
+                    playerCmp.GetPlayerData(onLoginResult);
 
-                    Debug.Log("OnGameLogin, result=" + result.ToString());
+                    Debug.Log("OnGameLogin, result=" + result);
                 }
-                else if (OnLoginResult != null)
+                else if (onLoginResult != null)
                 {
-                    OnLoginResult(false);
+                    onLoginResult(false);
                 }
             }
             catch (System.Exception ex)
@@ -209,9 +209,9 @@ namespace PolyClient
                 Debug.LogFormat(str);
                 AddDebugInfo(str);
                 OnLoginFailed();
-                if (OnLoginResult != null)
+                if (onLoginResult != null)
                 {
-                    OnLoginResult(false);
+                    onLoginResult(false);
                 }
             }
         }
@@ -232,8 +232,8 @@ namespace PolyClient
 			if (cmp != null) 
 			{
 				gameRequestUrl = cmp.GetRequestUrl ();
-				var ss = Singleton<FW_SystemSetting>.Instance;
-				ss.SetLastServerUrl(gameRequestUrl);
+				var setting = Singleton<FW_SystemSetting>.Instance;
+				setting.SetLastServerUrl(gameRequestUrl);
 			}
 		}
 
@@ -255,10 +255,10 @@ namespace PolyClient
         {
             if (loginResult != 0)
             {
-                GameLogin game = GameLogin.GetGameLogin();
-                if (game != null)
+                GameLogin gameLogin = GameLogin.GetGameLogin();
+                if (gameLogin != null)
                 {
-                    game.OnLoginResult(loginResult > 0);
+                    gameLogin.OnLoginResult(loginResult > 0);
                 }
                 loginResult = 0;
             }
@@ -437,12 +437,12 @@ namespace PolyClient
             {
                 CheckNetworkStatus();
             }
-            return bWebMod;
+            return bWebMode;
         }
 
         public void SetWebMode(bool value)
         {
-            bWebMod = value;
+            bWebMode = value;
         }
 
         /// <summary>
@@ -484,8 +484,7 @@ namespace PolyClient
 			    return false;
 		    }
 
-            var cache = new CachedMsg(msgId, data, sucessFunc, failedFunc);
-            MsgList.Add(cache);
+            MsgList.Add(new CachedMsg(msgId, data, sucessFunc, failedFunc));
             return true;
         }
 
@@ -581,9 +580,9 @@ namespace PolyClient
                     {
                         jsonRet = (JsonObject)SimpleJson.SimpleJson.DeserializeObject(result);
                     }
-                    catch (System.Exception reboj)
+                    catch (System.Exception ex)
                     {
-                        string str = string.Format("clientapp deserialize string:{0} in http result get exception:{1}",result, reboj.Message);
+                        string str = string.Format("clientapp deserialize string:{0} in http result get exception:{1}",result, ex.Message);
                         Debug.Log(str);
                         AGF.Logger.Instance.Log(str);
                         Instance.AddDebugInfo(str);
@@ -609,7 +608,7 @@ namespace PolyClient
                             if (HandleVersionCheck(jsonRet, msgId, data))
                             {
                                 int code = System.Convert.ToInt32(jsonRet["code"]);
-                                if (code == 200)
+                                if (code == Code.OK)
                                 {
                                     if (sucessFunc != null)
                                     {
@@ -676,10 +675,10 @@ namespace PolyClient
             int code = System.Convert.ToInt32(data["code"]);
             if (code == 503)//force upgrade resource
             {
-                data["code"] = 200;
+                data["code"] = Code.OK;
                 return true;
             }
-            if (code == 501) //not support this version
+            if (code == Code.ToUpdate) //not support this version
             {
                 // bPopUpdate is only ever cleared, so the update prompt shows at most once per
                 // ClientApp instance.
@@ -689,10 +688,10 @@ namespace PolyClient
                     LuaFramework.Util.CallMethod("MessageBoxYesCtrl", "PopToUpdate", LangUtil.GetInstance().Localize("GameAppStoreUpdate"), "UITopCanvas");
                 }
                  
-                data["code"] = 200;
+                data["code"] = Code.OK;
                 return true;
             }
-            else if (code == 502) //server kick clientapp
+            else if (code == Code.Kick) //server kick clientapp
             {
                 if (msgId > 0 && sendData != null)
                 {
@@ -1070,8 +1069,7 @@ namespace PolyClient
         /// </summary>
         public void DebugLogin(string msg)
         {
-            float ctime = Time.time;
-            float delta = ctime - debugLoginTime;
+            float delta = Time.time - debugLoginTime;
             msg = string.Format("{0}, {1}", msg, delta);
             if (string.IsNullOrEmpty(debugLoginMsg))
             {
@@ -1097,8 +1095,7 @@ namespace PolyClient
             {
                 bDebugLogin = false;
                 DebugLogin("debuglogin end");
-                float ctime = Time.time;
-                float delta = ctime - debugLoginTime;
+                float delta = Time.time - debugLoginTime;
                 if (delta > 30f)
                 {
                     //超过30秒，就向服务器报告

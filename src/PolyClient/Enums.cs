@@ -50,8 +50,8 @@ namespace PolyClient
         public const int ClaimItem = (int)eMsgOperateType.OP_CLAIM_ITEM;
         public const int CleanAssembled = (int)eMsgOperateType.OP_CLEAN_ASSEMBLED;
         public const int FinishArt = (int)eMsgOperateType.OP_FINISH_ART;
-        public const int UnclockArtBookGroup = (int)eMsgOperateType.OP_UNLOCK_ARTBOOK_GROUP;
-        public const int UnclockArtBook = (int)eMsgOperateType.OP_UNLOCK_ARTBOOK;
+        public const int UnlockArtBookGroup = (int)eMsgOperateType.OP_UNLOCK_ARTBOOK_GROUP;
+        public const int UnlockArtBook = (int)eMsgOperateType.OP_UNLOCK_ARTBOOK;
         public const int NewCollection = (int)eMsgOperateType.OP_NEW_COLLECTION;
         public const int ViewCollection = (int)eMsgOperateType.OP_VIEW_COLLECTION;
         public const int QueryCat = (int)eMsgOperateType.OP_CAT_QUERY;

@@ -24,30 +24,30 @@ namespace PolyClient
             return Instance;
         }
 
-        public void GetPlayerData(Action<bool> OnLoginResult)
+        public void GetPlayerData(Action<bool> onLoginResult)
         {
             bool bSucceed = owner.HttpGameRequest(HttpGameAction.GetUserInfo, null, (result) =>
             {
                 if (result.ContainsKey("code"))
                 {
-                    int iResult = System.Convert.ToInt32(result["code"]);
-                    if (iResult == Code.OK)
+                    int code = System.Convert.ToInt32(result["code"]);
+                    if (code == Code.OK)
                     {
                         UnityEngine.Debug.LogFormat("player data result: {0}", result.ToString());
                         PlayerData.GetInstance().LoadFromServer(result, false);
-                        OnLoginResult(true);
+                        onLoginResult(true);
                         return;
                     }
                 }
 
-                OnLoginResult(false);
+                onLoginResult(false);
             }, (result) =>
             {
-                OnLoginResult(false);
+                onLoginResult(false);
             });
             if (!bSucceed)
             {
-                OnLoginResult(true);
+                onLoginResult(true);
             }
         }
 
@@ -92,7 +92,7 @@ namespace PolyClient
         {
             JsonObject json = new JsonObject();
             json["id"] = inGroupID;
-            bool bSucceed = owner.HttpGameRequest(HttpGameAction.UnclockArtBookGroup, json, (result) =>
+            owner.HttpGameRequest(HttpGameAction.UnlockArtBookGroup, json, (result) =>
             {
                 
             }, (result) =>
@@ -106,7 +106,7 @@ namespace PolyClient
         {
             JsonObject json = new JsonObject();
             json["id"] = inID;
-            bool bSucceed = owner.HttpGameRequest(HttpGameAction.UnclockArtBook, json, (result) =>
+            owner.HttpGameRequest(HttpGameAction.UnlockArtBook, json, (result) =>
             {
                 
             },  (result) =>
@@ -173,13 +173,13 @@ namespace PolyClient
             if (result.ContainsKey("pieces"))
             {
                 var playerData = PlayerData.GetInstance();
-                if (result["pieces"] is JsonObject piecesJsontObject)
+                if (result["pieces"] is JsonObject pieces)
                 {
-                    GiveCatPiece(piecesJsontObject);
-                    PlayerData.GetInstance().EnsureArtbookExist(piecesJsontObject, null);
+                    GiveCatPiece(pieces);
+                    PlayerData.GetInstance().EnsureArtbookExist(pieces, null);
                     
-                    IList ids = piecesJsontObject["ids"] as IList;
-                    IList counts = piecesJsontObject["counts"] as IList;
+                    IList ids = pieces["ids"] as IList;
+                    IList counts = pieces["counts"] as IList;
 
                     ShowClaimCatPiece(ids, counts);
                 }
@@ -196,7 +196,6 @@ namespace PolyClient
             {
                 if (ids.Count == counts.Count)
                 {
-                    var playerData = PlayerData.GetInstance();
                     for (int i = 0; i < ids.Count; i++)
                     {
                         int id = Convert.ToInt32(ids[i]);
@@ -215,7 +214,6 @@ namespace PolyClient
                 return;
             }
             
-            var playerData = PlayerData.GetInstance();
             for (int i = 0; i < ids.Count; i++)
             {
                 int id = Convert.ToInt32(ids[i]);
@@ -227,9 +225,9 @@ namespace PolyClient
                 UnityEngine.Debug.Log(strLog);
                 
                 var prefab = LuaHelper.GetResManager().LoadAssetByAssetName(@"UI/Main/Lingjiang", ".prefab", "Assets/Content/Prefabs/AB_Prefab", string.Empty);
-                var Instan = UnityEngine.Object.Instantiate(prefab, GameObject.Find("UITopCanvas").transform) as GameObject;
-                Instan.transform.Find("Price/Quality/Saoguang").gameObject.SetActive(DataManager.GetGroupLevelByArtBookID(id) == 3);
-                var item = TransformDeepChildExtension.FindDeepChildByName(Instan.transform, "Item", true).GetComponent<RawImage>();
+                var popup = UnityEngine.Object.Instantiate(prefab, GameObject.Find("UITopCanvas").transform) as GameObject;
+                popup.transform.Find("Price/Quality/Saoguang").gameObject.SetActive(DataManager.GetGroupLevelByArtBookID(id) == ArtbookLevel.Epic);
+                var item = TransformDeepChildExtension.FindDeepChildByName(popup.transform, "Item", true).GetComponent<RawImage>();
 
                 string imagePath = ImageHelper.Instance.GetCatPieceImage(id);
                 if (imagePath == null)
@@ -239,18 +237,17 @@ namespace PolyClient
                 UnityEngine.Debug.Log("cat piece imagePath:" + imagePath);
                 item.texture = LuaHelper.GetResManager().GetTexture2D(imagePath);
 
-                var qualityImage = TransformDeepChildExtension.FindDeepChildByName(Instan.transform, "Quality", true).GetComponent<Image>();
+                var qualityImage = TransformDeepChildExtension.FindDeepChildByName(popup.transform, "Quality", true).GetComponent<Image>();
                 qualityImage.gameObject.SetActive(true);
                 string quality = DataManager.GetQualityImagePathByItemID(id);
-                var sp = Util.CallMethod("CtrlManager", "GetMainSpriteByName", quality)[0] as Sprite;
-                qualityImage.sprite = sp;
+                qualityImage.sprite = Util.CallMethod("CtrlManager", "GetMainSpriteByName", quality)[0] as Sprite;
                 
-                TransformDeepChildExtension.FindDeepChildByName(Instan.transform, "Label", true).GetComponent<Text>().text = count.ToString();
-                TransformDeepChildExtension.FindDeepChildByName(Instan.transform, "Label3", true).GetComponent<Text>().text = LangUtil.GetInstance().Localize("Jigsaw" + id);
+                TransformDeepChildExtension.FindDeepChildByName(popup.transform, "Label", true).GetComponent<Text>().text = count.ToString();
+                TransformDeepChildExtension.FindDeepChildByName(popup.transform, "Label3", true).GetComponent<Text>().text = LangUtil.GetInstance().Localize("Jigsaw" + id);
                 
                 if (i != 0)
                 {
-                    Instan.SetActive(false);
+                    popup.SetActive(false);
                 }
 
             }
@@ -265,11 +262,10 @@ namespace PolyClient
 
         public void SpawnSpirit(int currentCount)
         {
-            SpawnSprite_CatUI spawner = UnityEngine.Object.FindObjectOfType<SpawnSprite_CatUI>();
             JsonObject json = new JsonObject();
             json["count"] = currentCount;
 
-            bool bSucceed = owner.HttpGameRequest(HttpGameAction.CatSpawnSpirit, json, (result) =>
+            owner.HttpGameRequest(HttpGameAction.CatSpawnSpirit, json, (result) =>
             {
             }, null);
         }
@@ -293,7 +289,7 @@ namespace PolyClient
             json["id"] = id;
             json["type"] = type;
             json["count"] = 1;
-            bool bSucceed = owner.HttpGameRequest(HttpGameAction.WatchAd, json, (result) =>
+            owner.HttpGameRequest(HttpGameAction.WatchAd, json, (result) =>
             {
                 UnityEngine.Debug.LogFormat("@@WatchAdvertisement, result={0}", result.ToString());
             }, null);
