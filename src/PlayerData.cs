@@ -60,10 +60,6 @@ public class PlayerData : MonoBehaviour
 
 
     
-    public PlayerData()
-        : base()
-    {
-    }
 
     /// <summary>
     /// Null until the first instance wakes.
@@ -285,7 +281,7 @@ public class PlayerData : MonoBehaviour
         {
 	        UnityEngine.Debug.Log("GoToLevel:" + goLevelName);
             // Entering the battle scene also picks a puzzle. Which one depends on canEnterFinish.
-            if (goLevelName == "TestSimpleTriangle")
+            if (goLevelName == GetBattleLevelName())
             {
                 if (canEnterFinish)
                 {
@@ -333,7 +329,7 @@ public class PlayerData : MonoBehaviour
     string ChangeLang(params string[] param) {
         string sval = string.Empty;
         if(param.Length > 0) {
-            sval = System.Convert.ToString(param[0]);
+            sval = param[0];
             LangUtil.GetInstance().UpdateLangs(sval);
         }
         return "OK";
@@ -419,7 +415,7 @@ public class PlayerData : MonoBehaviour
     string TestLoadAssetFile(params string[] param) {
         string modelName = string.Empty;
         if(param.Length > 0) {
-            modelName = System.Convert.ToString(param[0]);
+            modelName = param[0];
         }
         UnityEngine.Debug.Log(modelName);
         UnityEngine.Object res = LuaHelper.GetResManager().LoadAssetByAssetName ("Modelpgm/" + modelName, ".asset", "Assets/Content/Art/AB_Raw", "");
@@ -463,17 +459,16 @@ public class PlayerData : MonoBehaviour
     }
 
     string GivePiece(params string[] param) {
-        int ID = 100001;
-        int idCount = 0;
+        int jigsawID = 100001;
+        int pieceCount = 0;
         if(param.Length >= 1) {
-            ID = System.Convert.ToInt32(param[0]);
+            jigsawID = System.Convert.ToInt32(param[0]);
         }
         if(param.Length >= 2) {
-            idCount = System.Convert.ToInt32(param[1]);
+            pieceCount = System.Convert.ToInt32(param[1]);
         }
-        // Marks pieces 0 to count − 1 as assembled.
-        IEnumerable<int> result = Enumerable.Range(0, idCount);
-        innerUserData.UpdateUserOwnedJigsaw(ID, new List<int>(result));
+        // Marks pieces 0 to pieceCount − 1 as assembled.
+        innerUserData.UpdateUserOwnedJigsaw(jigsawID, new List<int>(Enumerable.Range(0, pieceCount)));
         return "OK";
     }
 
@@ -522,8 +517,7 @@ public class PlayerData : MonoBehaviour
     }
 
     string ShowID(params string[] param) {
-        string newid = string.Format("id:{0}, BELNERENNativeUtil.id:{1}, CMPlaySDKUtils.id:{2}", GetUserID(), BELNERENNativeUtil.Instance.GetDeviceId(), CMPlaySDKUtils.Instance.getDeviceId());
-        return newid;
+        return string.Format("id:{0}, BELNERENNativeUtil.id:{1}, CMPlaySDKUtils.id:{2}", GetUserID(), BELNERENNativeUtil.Instance.GetDeviceId(), CMPlaySDKUtils.Instance.getDeviceId());
     }
     string ClearCat(params string[] param) {
         SetCatData(0, 0);
@@ -534,7 +528,7 @@ public class PlayerData : MonoBehaviour
     }
     string OpenWeb(params string[] param) {
         GameObject res =  LuaHelper.GetResManager().LoadAssetByAssetName ("UI/Main/UniWebView", ".prefab", "Assets/Content/Prefabs/AB_Prefab", "") as GameObject;
-        GameObject item = (GameObject)GameObject.Instantiate(res);
+        GameObject item = GameObject.Instantiate(res);
         UniWebView webView = item.GetComponent<UniWebView>();
         string whichUrl = "https://www.studio.example/protocol/site/tos.html";
         if (param.Length > 0)
@@ -1150,8 +1144,8 @@ public class PlayerData : MonoBehaviour
     }
 
     public bool HasCollectioned(int id) {
-        foreach (CollectionData idValue in innerUserData.CollectionData) {
-            if (idValue.IThemeId == id) {
+        foreach (CollectionData collection in innerUserData.CollectionData) {
+            if (collection.IThemeId == id) {
                 return true;
             }
         }
@@ -1380,8 +1374,8 @@ public class PlayerData : MonoBehaviour
     public bool GetIsCatInMainLevel() {
         return bCatInMainLevel;
     }
-    public void SetIsCatInMainLevel(bool bin) {
-        bCatInMainLevel = bin;
+    public void SetIsCatInMainLevel(bool bInMainLevel) {
+        bCatInMainLevel = bInMainLevel;
     }
 
     public bool IsWeekVip() {
@@ -1501,9 +1495,9 @@ public class PlayerData : MonoBehaviour
 
 
     void DownloadWireframeInfo(LocalPatchInfo localPatch, int groupId) {
-        string downImage = localPatch.GetNextDlcWireframeInfo(ref groupId);
-        if (downImage != null) {
-            DownloadManager.Instance.AddTaskByName(downImage, ()=>{
+        string downloadWireframe = localPatch.GetNextDlcWireframeInfo(ref groupId);
+        if (downloadWireframe != null) {
+            DownloadManager.Instance.AddTaskByName(downloadWireframe, ()=>{
                 // The second argument tells the patch info which kind finished: 0 for images, 1
                 // for wireframes.
                 localPatch.UpdateFinishCount(groupId, 1);
@@ -1694,29 +1688,29 @@ public class PlayerData : MonoBehaviour
 
     void AutoGiveStarBonus()
     {
-        int[] star = DataManager.GetStarBonusIDByHeartCount(GetHeartCount());
-        for(int i = 0; i < star.Length; i++)
+        int[] starBonusIDs = DataManager.GetStarBonusIDByHeartCount(GetHeartCount());
+        for(int i = 0; i < starBonusIDs.Length; i++)
         {
-            if(!HasOwnedFurnitureByID(star[i]))
-                AddFurniture(star[i]);
+            if(!HasOwnedFurnitureByID(starBonusIDs[i]))
+                AddFurniture(starBonusIDs[i]);
         }
     }
 
     void AutoGiveLoginbonusBook()
     {
-        int[] loginbonusbook = DataManager.GetLoginBonusBookID();
-        for(int i = 0; i < loginbonusbook.Length; i++)
+        int[] loginBonusBookIDs = DataManager.GetLoginBonusBookID();
+        for(int i = 0; i < loginBonusBookIDs.Length; i++)
         {
-            if(DataManager.IsGroupID(loginbonusbook[i]))
+            if(DataManager.IsGroupID(loginBonusBookIDs[i]))
             {
-                AddOwnedGroupForVipGet (loginbonusbook [i]);
+                AddOwnedGroupForVipGet (loginBonusBookIDs [i]);
             }
-            else if(DataManager.IsJigsawID(loginbonusbook[i]))
+            else if(DataManager.IsJigsawID(loginBonusBookIDs[i]))
             {
-                int groupID = DataManager.GetArtBookGroupID (loginbonusbook [i]);
+                int groupID = DataManager.GetArtBookGroupID (loginBonusBookIDs [i]);
                 AddOwnedGroupForVipGet (groupID);
                 List<int> list = new List<int> ();
-                AddToPlayerOwnedJigsaw (loginbonusbook [i], list);
+                AddToPlayerOwnedJigsaw (loginBonusBookIDs [i], list);
             }
         }
     }
@@ -1840,24 +1834,24 @@ public class PlayerData : MonoBehaviour
         rsp["additionalLevel"] = additionLevel;
         
         //累计登录
-        int everyCount = DataManager.GetCatFood<int>((int)innerUserData.CurrentCatFood, "Attendance");
-        if (everyCount > 0) {
-            int count1 = DataManager.GetCatFood<int>((int)innerUserData.CurrentCatFood, "produce2Value");
-            int count2 = DataManager.GetCatFood<int>((int)innerUserData.CurrentCatFood, "produce3Value");
+        int attendancePerFeed = DataManager.GetCatFood<int>((int)innerUserData.CurrentCatFood, "Attendance");
+        if (attendancePerFeed > 0) {
+            int rareThreshold = DataManager.GetCatFood<int>((int)innerUserData.CurrentCatFood, "produce2Value");
+            int epicThreshold = DataManager.GetCatFood<int>((int)innerUserData.CurrentCatFood, "produce3Value");
             List<int> extralIds = new List<int>();
             List<int> extralIdCounts = new List<int>();
             // Attendance rewards fire only on the feeding that crosses a threshold. Example: with
             // attendance at 8, a gain of 3 and a threshold of 10, the reward fires because 8 < 10
             // and 11 ≥ 10.
-            if (innerUserData.CatAttendance < count1 && innerUserData.CatAttendance + everyCount >= count1) {
+            if (innerUserData.CatAttendance < rareThreshold && innerUserData.CatAttendance + attendancePerFeed >= rareThreshold) {
                 GivePiece(ArtbookLevel.Rare, DataManager.GetCatFood<int>((int)innerUserData.CurrentCatFood, "produce2Count"), ref extralIds, ref extralIdCounts);
             }
-            if (innerUserData.CatAttendance < count2 && innerUserData.CatAttendance + everyCount >= count2) {
+            if (innerUserData.CatAttendance < epicThreshold && innerUserData.CatAttendance + attendancePerFeed >= epicThreshold) {
                 GivePiece(ArtbookLevel.Epic, DataManager.GetCatFood<int>((int)innerUserData.CurrentCatFood, "produce3Count"), ref extralIds, ref extralIdCounts);
             }
             // Attendance is added after both checks, so both thresholds are tested against the old
             // value.
-            innerUserData.CatAttendance += Convert.ToUInt32(everyCount);
+            innerUserData.CatAttendance += Convert.ToUInt32(attendancePerFeed);
             if (extralIds.Count > 0) {
                 ids.AddRange(extralIds);
                 idCounts.AddRange(extralIdCounts);
@@ -1919,8 +1913,7 @@ public class PlayerData : MonoBehaviour
         // Keep refilling the level's pool and drawing until the count is met. This stops when no
         // new ids can be added, or after 11 refills.
         while(ownCount < count) {
-            bool flag = GeneratePiecePool(level);
-            if(!flag) {
+            if(!GeneratePiecePool(level)) {
                 Debug.Log("pool is empty for level:" + level);
                 break;
             }
@@ -1997,8 +1990,8 @@ public class PlayerData : MonoBehaviour
 
     bool UpdatePool(ref PoolInfo item) {
         bool bAdd = false;
-        string itemString = string.Format("pool{0}Count", item.ILevel);
-        int count = DataManager.GetCatConfig<int>(itemString);
+        string poolCountKey = string.Format("pool{0}Count", item.ILevel);
+        int count = DataManager.GetCatConfig<int>(poolCountKey);
         // Newbie pools first draw from the newbie set. When that set is short, the pool switches
         // to normal for good and fills the rest from the full set.
         List<int> result = GetNextPiecePool (item.ILevel, count, item.IsNewbie ? 1 : 0);
@@ -2214,7 +2207,7 @@ public class PlayerData : MonoBehaviour
     }
     void OpenLocalWebPage(string webName) {
         GameObject res =  LuaHelper.GetResManager().LoadAssetByAssetName ("UI/Main/UniWebView", ".prefab", "Assets/Content/Prefabs/AB_Prefab", "") as GameObject;
-        GameObject item = (GameObject)GameObject.Instantiate(res);
+        GameObject item = GameObject.Instantiate(res);
         UniWebView webView = item.GetComponent<UniWebView>();
         string whichUrl = Path.Combine("file://" + Util.DataPath, webName); 
         webView.Load(whichUrl, false);
@@ -2447,36 +2440,36 @@ public class PlayerData : MonoBehaviour
     }
 
     public void onDelegateCallCatBack(int iAction, int iBellId) {
-        CallCatBackInfo cacitem = innerUserData.PCallCatBackInfo;
-        uint isendtime = 0;
+        CallCatBackInfo callCatInfo = innerUserData.PCallCatBackInfo;
+        uint recallSeconds = 0;
         if(iAction == 1) {
-            int[] cattags = DataManager.GetAllCatBellIds();
-            int[] cattimes = DataManager.GetAllCatBelltimeConsumes();
-            for (int i = 0; i < cattags.Length; ++i) {
-                if (iBellId == cattags[i]) {
+            int[] bellIds = DataManager.GetAllCatBellIds();
+            int[] bellTimes = DataManager.GetAllCatBelltimeConsumes();
+            for (int i = 0; i < bellIds.Length; ++i) {
+                if (iBellId == bellIds[i]) {
                     // The bell id and time tables are matched by index. A bell id that is not in
                     // the table leaves the time at zero, so nothing is taken off the trip.
-                    isendtime = Convert.ToUInt32(cattimes[i]);
+                    recallSeconds = Convert.ToUInt32(bellTimes[i]);
                 }
             }
         } else if(iAction == 2) {
             // The diamond recall time key is built from how many times diamonds were used, so each
             // further use reads a different config row.
-            isendtime = DataManager.GetCatConfig<uint>(string.Format("DiamondRecall0{0}time", cacitem.IUseDiamondTimes));
+            recallSeconds = DataManager.GetCatConfig<uint>(string.Format("DiamondRecall0{0}time", callCatInfo.IUseDiamondTimes));
         } else if(iAction == 3) {
-            isendtime = DataManager.GetCatConfig<uint>("VIPRecallTime");
+            recallSeconds = DataManager.GetCatConfig<uint>("VIPRecallTime");
         } else if(iAction == 6) {
-            isendtime = DataManager.GetCatConfig<uint>("guanggaoRecallTime");
+            recallSeconds = DataManager.GetCatConfig<uint>("guanggaoRecallTime");
         }
 
         // The notification time stands in for the pet's planned return. Moving it back by the
         // recall seconds shows whether the recall brings the pet home now. Example: the pet is due
         // in 600 s and the bell takes off 900 s, so the pet is home at once.
-        DateTime fakeNowTime =  FW_SystemSetting.Instance.GetNeedNotificationTime();
-        fakeNowTime = fakeNowTime.AddSeconds(-Convert.ToInt64(isendtime));
+        DateTime returnTime =  FW_SystemSetting.Instance.GetNeedNotificationTime();
+        returnTime = returnTime.AddSeconds(-Convert.ToInt64(recallSeconds));
         // The pet comes home at once. A go-home time of zero with food still set is the "can
         // claim" state that CanClaimCat checks.
-        if(fakeNowTime < DateTime.Now) {
+        if(returnTime < DateTime.Now) {
             FW_SystemSetting.Instance.SetNeedNotificationTime(DateTime.Now);
             InnerData.CatGoHomeTime = 0;
             if (delageteCallCatHome != null) {
@@ -2486,52 +2479,52 @@ public class PlayerData : MonoBehaviour
             // A partial recall only shortens the trip. This keeps TickCat from querying the server
             // for 30 seconds, so the local time is not overwritten at once.
             delayQueryCat = 30;
-            InnerData.CatGoHomeTime -= isendtime;
-            FW_SystemSetting.Instance.SetNeedNotificationTime(fakeNowTime);
+            InnerData.CatGoHomeTime -= recallSeconds;
+            FW_SystemSetting.Instance.SetNeedNotificationTime(returnTime);
         }
         SaveLocal ();
     }
 
     public void AddCallCatBell(int bellId, int num) {
-        CallCatBackInfo cacitem = GetCallCatBackInfo();
-        int[] cattags = DataManager.GetAllCatBellIds();
-        for (int i = cattags.Length - 1; i >= 0; --i) {
-            if (cattags[i] == bellId) {
+        CallCatBackInfo callCatInfo = GetCallCatBackInfo();
+        int[] bellIds = DataManager.GetAllCatBellIds();
+        for (int i = bellIds.Length - 1; i >= 0; --i) {
+            if (bellIds[i] == bellId) {
                 // The position in the bell table picks the counter: the first entry is gold, the
                 // second silver and the third bronze. Any other position is ignored.
                 switch(i + 1) {
                 case 1:
-                    cacitem.IGoldBellCount += Convert.ToUInt32(num);
+                    callCatInfo.IGoldBellCount += Convert.ToUInt32(num);
                     break;
                 case 2:
-                    cacitem.ISilverBellCount += Convert.ToUInt32(num);
+                    callCatInfo.ISilverBellCount += Convert.ToUInt32(num);
                     break;
                 case 3:
-                    cacitem.IBronzeBellCount += Convert.ToUInt32(num);
+                    callCatInfo.IBronzeBellCount += Convert.ToUInt32(num);
                     break;
                 default:
                     break;
                 }
             }
         }
-        if (cacitem.IBronzeBellCount < 0) {
-            cacitem.IBronzeBellCount = 0;
+        if (callCatInfo.IBronzeBellCount < 0) {
+            callCatInfo.IBronzeBellCount = 0;
         }
-        if (cacitem.ISilverBellCount < 0) {
-            cacitem.ISilverBellCount = 0;
+        if (callCatInfo.ISilverBellCount < 0) {
+            callCatInfo.ISilverBellCount = 0;
         }
-        if (cacitem.IGoldBellCount < 0) {
-            cacitem.IGoldBellCount = 0;
+        if (callCatInfo.IGoldBellCount < 0) {
+            callCatInfo.IGoldBellCount = 0;
         }
         SaveLocal ();
     }
 
     public void ClearBell() {
-        CallCatBackInfo cacitem = GetCallCatBackInfo();
-        cacitem.IBronzeBellCount = 0;
-        cacitem.ISilverBellCount = 0;
-        cacitem.IGoldBellCount = 0;
-        cacitem.ICurWatchAdsTimes = 0;
+        CallCatBackInfo callCatInfo = GetCallCatBackInfo();
+        callCatInfo.IBronzeBellCount = 0;
+        callCatInfo.ISilverBellCount = 0;
+        callCatInfo.IGoldBellCount = 0;
+        callCatInfo.ICurWatchAdsTimes = 0;
     }
 
     int GetFeedCatCount(int foodId) {
