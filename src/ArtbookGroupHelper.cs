@@ -157,13 +157,13 @@ public class ArtbookGroupHelper
     /// <summary>
     /// 根据排序ID获取组名
     /// </summary>
-    /// <param name="id"></param>
+    /// <param name="sortIndex"></param>
     /// <returns></returns>
-    public string GetGroupNameBySortId(int id)
+    public string GetGroupNameBySortId(int sortIndex)
     {
         foreach (var info in infos)
         {
-            if (info.sortIndex == id)
+            if (info.sortIndex == sortIndex)
             {
                 return info.groupName;
             }

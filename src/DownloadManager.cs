@@ -173,18 +173,18 @@ public class DownloadManager : UnitySingleton<DownloadManager>
     {
         if(tasks.Count == 0)
             return "download task count is 0";
-        string rVal = null;
+        string result = null;
         foreach(var t in tasks)
         {
-            var task = string.Format("download task,name:{0}, isProcessing:{1},url:{2}, tryCount:{3}",
+            var line = string.Format("download task,name:{0}, isProcessing:{1},url:{2}, tryCount:{3}",
                 t.fileName, t.isProcessing, t.url, t.tryCount);
-            Debug.LogFormat(task);
-            if(string.IsNullOrEmpty(rVal))
-                rVal = task;
+            Debug.LogFormat(line);
+            if(string.IsNullOrEmpty(result))
+                result = line;
             else
-                rVal = string.Format("{0}\n{1}", rVal, task);
+                result = string.Format("{0}\n{1}", result, line);
         }
-        return rVal;
+        return result;
     }
 
     private void RemoveTaskByName(string fileName)
@@ -253,8 +253,8 @@ public class DownloadManager : UnitySingleton<DownloadManager>
         }
         // The download lands in the temporary cache and is copied into DataPath only after its MD5
         // matches the patch info.
-        var dstPath = Application.temporaryCachePath + "/"  + task.fileName;
-        var dlcMd5 = LuaFramework.Util.md5file(dstPath);
+        var cachePath = Application.temporaryCachePath + "/"  + task.fileName;
+        var dlcMd5 = LuaFramework.Util.md5file(cachePath);
         var patchInfo = LuaFramework.LocalPatchInfo.GetInstance();
         if(!patchInfo.CheckDlcMd5(fileName, dlcMd5))
         {
@@ -263,11 +263,11 @@ public class DownloadManager : UnitySingleton<DownloadManager>
             AddTaskByName(task.fileName, task.func, retryCount);
             return ;
         }
-        var newDst = LuaFramework.Util.DataPath + task.fileName;
+        var installPath = LuaFramework.Util.DataPath + task.fileName;
 
         try 
         {
-            File.Copy(dstPath, newDst, true);
+            File.Copy(cachePath, installPath, true);
         }
         catch(Exception e)
         {

@@ -12,8 +12,8 @@ public class GameMain : MonoBehaviour
         DontDestroyOnLoad(gameObject);
         gameObject.AddComponent<PlayerData>();
         PlayerData.GetInstance().ConditionalInit();
-        DownloadManager downloads = UnitySingleton<DownloadManager>.Instance;
-        SDKIntergrationManager sdk = SDKIntergrationManager.Instance;
+        _ = UnitySingleton<DownloadManager>.Instance;
+        _ = SDKIntergrationManager.Instance;
     }
 
     void Update()

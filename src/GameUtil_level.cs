@@ -70,8 +70,8 @@ public static class GameUtil_Level
     {
         LuaFramework.LuaManager luaMgr = AppFacade.Instance.AddManager<LuaFramework.LuaManager>("LuaManager");
         luaMgr.DoFile("Logic/FootballRandomArtLevel");
-        object[] cont = Util.CallMethod("RandomArtLevelStream", "GetLoadSceneIndex");
-        return Convert.ToInt32(cont[0]);
+        object[] results = Util.CallMethod("RandomArtLevelStream", "GetLoadSceneIndex");
+        return Convert.ToInt32(results[0]);
     }
 
     public static void LogoutToLoginLevel()

@@ -41,7 +41,7 @@ public class JsonConfig
                 {
                     // Fields missing from the JSON keep their default values from the declarations
                     // above, because JsonUtility only overwrites the keys it finds.
-                    TextAsset jsonAsset = LuaFramework.LuaHelper.GetResManager().LoadRawAsset("configs/configdata", ".json") as TextAsset;
+                    TextAsset jsonAsset = resMgr.LoadRawAsset("configs/configdata", ".json") as TextAsset;
                     instance = JsonUtility.FromJson<JsonConfig>(jsonAsset.text);
                 }
             }

@@ -35,17 +35,12 @@ public class LocalNotificationManager
         //判断推送时间与当前时间的差值，如果是负数则代表已经到了需要推送的时间
         if (AGF.Singleton<FW_SystemSetting>.Instance.GetNeedNotificationTime() > System.DateTime.Now || sendtime > 0)
         {
-            bool isTest = false;
             if (sendtime == 0)
             {
                 sendtime = (int)delayTime.TotalSeconds;
             }
-            else
-            {
-                isTest = true;
-            }
-            string banText = LangUtil.GetInstance().Localize("猫猫回来了");
-            NotificationAndroidMessage(TimeSpan.FromSeconds(sendtime), "Artbook Story", banText, new Color(0, 0.6f, 1));
+            string message = LangUtil.GetInstance().Localize("猫猫回来了");
+            NotificationAndroidMessage(TimeSpan.FromSeconds(sendtime), "Artbook Story", message, new Color(0, 0.6f, 1));
         }
         else
         {

@@ -380,7 +380,7 @@ public sealed class JigsawData : pb::IMessage<JigsawData> {
 
   /// <summary>
   /// Rebuilds the BitArray and AssembledIDList from the view. Bit i lands in word i / 32 at bit i %
-  /// 32. For example, ids {0, 3, 33} give maxId 34 and two words: 9 (bits 0 and 3) and 2 (bit 1 of
+  /// 32. For example, ids {0, 3, 33} give bitCount 34 and two words: 9 (bits 0 and 3) and 2 (bit 1 of
   /// the second word).
   /// </summary>
   private void ConstructFromView()
@@ -390,10 +390,10 @@ public sealed class JigsawData : pb::IMessage<JigsawData> {
     {
       // An empty view gives -1 + 1 = 0, so nothing is rebuilt and AssembledIDList keeps its old
       // words.
-      var maxId = GetMaxAssembledID() + 1;
-      if(maxId > 0)
+      var bitCount = GetMaxAssembledID() + 1;
+      if(bitCount > 0)
       {
-        AssembledIDListData = new BitArray(maxId);
+        AssembledIDListData = new BitArray(bitCount);
         foreach(var assembledId in AssembledIDListView)
         {
           // A negative id throws here, before AssembledIDList is cleared. The catch below logs it
@@ -402,11 +402,11 @@ public sealed class JigsawData : pb::IMessage<JigsawData> {
         }
         // 34 bits need ceil(34 / 32) = 2 words. An id of 31 sets the sign bit, so a word can be
         // negative.
-        int a = Mathf.CeilToInt(maxId/32f);
-        int[] arr = new int[a];
-        AssembledIDListData.CopyTo(arr,0);
+        int wordCount = Mathf.CeilToInt(bitCount/32f);
+        int[] words = new int[wordCount];
+        AssembledIDListData.CopyTo(words,0);
         AssembledIDList.Clear();
-        AssembledIDList.AddRange(arr);
+        AssembledIDList.AddRange(words);
       }
     }
     catch(System.Exception e)
@@ -447,7 +447,7 @@ public sealed class JigsawData : pb::IMessage<JigsawData> {
       AssembledIDListData = new BitArray(AssembledIDList.ToArray());
       for (int i = 0; i < AssembledIDListData.Length; i++) 
       {
-        if(AssembledIDListData[i]== true)
+        if(AssembledIDListData[i])
         {
           AssembledIDListView.Add(i);
         }
