@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.IO;
-using System.IO;
 
 public class FileBinaryConvertHelper
 {

@@ -96,13 +96,13 @@ public class MonoHelper : MonoBehaviour
             return;
         if (PD == null || polyGame == null)
             return;
-        PolyMeshTarget tmpMeshTarget = polyGame.GetCurrentTargetMesh();
-        if (tmpMeshTarget == null)
+        PolyMeshTarget meshTarget = polyGame.GetCurrentTargetMesh();
+        if (meshTarget == null)
             return;
         PriviFenSDKUtils cplaySDK = PriviFenSDKUtils.Instance;
         if (cplaySDK == null)
             return;
-        int iLevelId = tmpMeshTarget.polyMeshTargetID;
+        int iLevelId = meshTarget.polyMeshTargetID;
         if (!PD.IsFinishedByID(iLevelId) && !IsReseted)
         {
             cplaySDK.ReportLevel("1.0", iLevelId, groupId, PriviFenSDKUtils.ReportType.Defeat, ((int)runTime < 1) ? 1 : (int)runTime);

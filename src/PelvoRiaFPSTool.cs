@@ -41,11 +41,11 @@ public class PelvoRiaFPSTool : MonoBehaviour
     /// Reports whatever is still pending under the previous scene before switching to the new scene
     /// number.
     /// </summary>
-    public void StartReportFPS(int ibScence)
+    public void StartReportFPS(int scene)
     {
         ReportFPS();
         bStart = true;
-        iScence = ibScence;
+        iScence = scene;
     }
 
     public void ReportFPS()
@@ -70,8 +70,7 @@ public class PelvoRiaFPSTool : MonoBehaviour
     /// </summary>
     public int ReadSpecialFPS()
     {
-        int iav = (int)GetvarianceNumber(listSpecialFps);
-        return iav;
+        return (int)GetvarianceNumber(listSpecialFps);
     }
     private void Update()
     {
@@ -92,7 +91,7 @@ public class PelvoRiaFPSTool : MonoBehaviour
             }
         }
     }
-    float m_iFps;
+    float m_fFps;
     int m_iTmpFrames;
     float m_ftimePassed;
 
@@ -107,12 +106,12 @@ public class PelvoRiaFPSTool : MonoBehaviour
         m_ftimePassed += Time.deltaTime;
         if (m_ftimePassed > FPSInterval)
         {
-            m_iFps = m_iTmpFrames / m_ftimePassed;
+            m_fFps = m_iTmpFrames / m_ftimePassed;
             m_iTmpFrames = 0;
             m_ftimePassed = 0;
-            lst.Add(m_iFps);
+            lst.Add(m_fFps);
         }
-        return m_iFps;
+        return m_fFps;
     }
 
     List<float> listFps = new List<float>();
@@ -135,17 +134,17 @@ public class PelvoRiaFPSTool : MonoBehaviour
             return 0;
         return sum / NumL.Count;
     }
-    float number4;
+    float total;
     float GetAverageNumber(List<float> NumL)
     {
-        number4 = 0;
+        total = 0;
         for (int i = 0; i < NumL.Count; i++)
         {
-            number4 += NumL[i];
+            total += NumL[i];
         }
         if (NumL.Count == 0)
             return 0;
-        return number4 / NumL.Count;
+        return total / NumL.Count;
     }
 
     static PelvoRiaFPSTool _pelvoRiaFPSTool;

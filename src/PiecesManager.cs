@@ -42,7 +42,7 @@ public class PiecesManager : MonoBehaviour
         {
             var go = new GameObject("Piece" + i);
             go.transform.SetParent(PiecesParent.transform);
-            var go2 = Instantiate(piecePrefab, go.transform);
+            Instantiate(piecePrefab, go.transform);
             _piecesList.Add(go.GetComponentInChildren<Piece>());
             // Each cell's position comes from child i of this transform, created just above, so
             // creation must stay in step with i.

@@ -32,10 +32,9 @@ public class PolyCameraController_Sphere : MonoBehaviour
         }
         // The pitch turns about the camera's own right axis through the point, so after a yaw the
         // view still tilts and does not roll.
-        var rotatePoint2 = _rotateAroundPoint;
         if (Mathf.Abs(currentpos.y - lastframepos.y) > 3)
         {
-            mainCamera.RotateAround(rotatePoint2, mainCamera.right,(currentpos.y - lastframepos.y)*Time.deltaTime*RotateSpeed);
+            mainCamera.RotateAround(_rotateAroundPoint, mainCamera.right,(currentpos.y - lastframepos.y)*Time.deltaTime*RotateSpeed);
         }
     }
 

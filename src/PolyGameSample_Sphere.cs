@@ -164,7 +164,6 @@ public class PolyGameSample_Sphere : MonoBehaviour
     private void InitializedMesh()
     {
         startCube.transform.rotation = Quaternion.Euler(Vector3.zero);
-        var point = (Vector2)MeshMiddlePoint();
         // Y is drawn from 15 to 179. If it is below minTotalRandomDegree, the lower limit for X is
         // raised so the two angles add up to at least that amount. For example, with a minimum of
         // 90 and Y = 30, X is drawn from 60.
@@ -242,9 +241,6 @@ public class PolyGameSample_Sphere : MonoBehaviour
             if (!bFinished)
             {
                 bFinished = true;
-                var upProject = new Vector3(startCube.transform.forward.x, 0, startCube.transform.forward.z);
-                var angle1 = Vector3.Angle(upProject, startCube.transform.forward);
-                var angle2 = Vector3.Angle(upProject, Vector3.forward);
                 // If startCube is upside down, the pieces revert to their mirrored positions and
                 // the end animation turns the whole shape.
                 OnSuccess(Vector3.Dot(startCube.transform.up,Vector3.up)<0);

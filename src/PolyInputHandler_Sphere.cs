@@ -30,7 +30,7 @@ public class PolyInputHandler_Sphere : MonoBehaviour
             {
                 OnStartDrag(currentpos);
             }
-            lastDragPos = (Vector2)Input.mousePosition;
+            lastDragPos = Input.mousePosition;
         }
 
         if (bDraging)
@@ -50,7 +50,7 @@ public class PolyInputHandler_Sphere : MonoBehaviour
                 {
                     OnDrag(currentpos, lastDragPos);
                 }
-                lastDragPos = (Vector2)Input.mousePosition;
+                lastDragPos = Input.mousePosition;
             }
         }
     }

@@ -43,9 +43,9 @@ public class PolyPiecePreview_Sphere : MonoBehaviour
     public static PolyPiecePreview_Sphere CreatePiece(string name,bool bhide, Transform hideTrans,float rotateSpeed,int matindex=1)
     {
         
-        var _gameObject = new GameObject();
-        PolyPiecePreview_Sphere polyPiecePreview = _gameObject.AddComponent<PolyPiecePreview_Sphere>();
-        MeshRenderer meshrender = _gameObject.GetComponent<MeshRenderer>();
+        var go = new GameObject();
+        PolyPiecePreview_Sphere polyPiecePreview = go.AddComponent<PolyPiecePreview_Sphere>();
+        MeshRenderer meshrender = go.GetComponent<MeshRenderer>();
         switch (matindex)
         {
             case 1:
@@ -64,7 +64,7 @@ public class PolyPiecePreview_Sphere : MonoBehaviour
                 meshrender.material = Resources.Load<Material>("Poly_Shadow");
                 break;
         }
-        _gameObject.name = name;
+        go.name = name;
         // Reading .material gives this renderer its own instance, so setting black here does not
         // change the shared asset.
         meshrender.material.color = Color.black;
@@ -127,10 +127,10 @@ public class PolyPiecePreview_Sphere : MonoBehaviour
             }
             if (hideTrans != null)
             {
-                var tempZ = hideTrans.eulerAngles;
+                var pivotAngles = hideTrans.eulerAngles;
                 // X and Y are set back to 0 and 180 every frame, so the piece's own facing never
                 // changes. Only its position orbits, and it takes its roll from the pivot.
-                transform.rotation = Quaternion.Euler(0, 180, tempZ.z);
+                transform.rotation = Quaternion.Euler(0, 180, pivotAngles.z);
             }
         }
 

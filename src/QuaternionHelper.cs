@@ -10,12 +10,12 @@ public static class QuaternionHelper
     public static void RotationAxis(ref Vector3 axis, float angle, out Quaternion result)
     {
         Vector3 normalized = axis.normalized;
-        float num = angle * 0.5f;
-        float num2 = (float)System.Math.Sin((double)num);
-        float w = (float)System.Math.Cos((double)num);
-        result.x = normalized.x * num2;
-        result.y = normalized.y * num2;
-        result.z = normalized.z * num2;
+        float halfAngle = angle * 0.5f;
+        float sin = (float)System.Math.Sin(halfAngle);
+        float w = (float)System.Math.Cos(halfAngle);
+        result.x = normalized.x * sin;
+        result.y = normalized.y * sin;
+        result.z = normalized.z * sin;
         result.w = w;
     }
 
@@ -25,15 +25,15 @@ public static class QuaternionHelper
     /// </summary>
     public static Vector3 Axis(this Quaternion value)
     {
-        float num = (float)System.Math.Sqrt(value.x * value.x + value.y * value.y + value.z * value.z);
+        float length = (float)System.Math.Sqrt(value.x * value.x + value.y * value.y + value.z * value.z);
         float epsilon = 0.00001f;
-        if (num < epsilon)
+        if (length < epsilon)
         {
             return Vector3.right;
         }
         else
         {
-            return new Vector3(value.x / num, value.y / num, value.z / num);
+            return new Vector3(value.x / length, value.y / length, value.z / length);
         }
     }
 }

@@ -57,7 +57,7 @@ public class RedHeartFlyAnimCtrl : MonoBehaviour {
 			// Only the last heart gets the oncomplete callback, so the bar animates once. All
 			// hearts share delayTime and fFlyTime, so the last one lands with the rest. With zero
 			// hearts the bar never animates, though the sound still plays.
-			this.PlayFlySingleHeartAnim(this.delayTime, i == iAddCups - 1 ? true : false);
+			this.PlayFlySingleHeartAnim(this.delayTime, i == iAddCups - 1);
 		}
 		StartCoroutine(DelayPlaySoundEffect());
 	}
@@ -69,8 +69,8 @@ public class RedHeartFlyAnimCtrl : MonoBehaviour {
 		LuaFramework.LuaHelper.GetSoundManager().PlaySoundEffect("comein.mp3", "SoundEffect");
 		GameObject prefab = LuaFramework.LuaHelper.GetResManager().GetParticleSystem("VFX/VFX_Prefabs/Start3_7");
 		Transform effect = GameObject.Instantiate<Transform>(prefab.transform, heartImg.transform);
-		effect.ChangeTagOnSelfAndChildren(LayerMask.NameToLayer("UI"));
-		effect.transform.localPosition = Vector3.zero;
+		effect.ChangeLayerOnSelfAndChildren(LayerMask.NameToLayer("UI"));
+		effect.localPosition = Vector3.zero;
 	}
 	
 	// 播放一个爱心飞行动画
@@ -88,10 +88,9 @@ public class RedHeartFlyAnimCtrl : MonoBehaviour {
 		float fRandomX = UnityEngine.Random.Range(-randomHeartRange.x, randomHeartRange.x);
 		float fRandomY = UnityEngine.Random.Range(-randomHeartRange.y, randomHeartRange.y);
 
-		GameObject heartobjNew = null;
-		heartobjNew = GameObject.Instantiate(heart, gameObject.transform, true);
+		GameObject heartobjNew = GameObject.Instantiate(heart, gameObject.transform, true);
 		heartobjNew.transform.localPosition = new Vector3(heart.transform.localPosition.x + fRandomX, heart.transform.localPosition.y + fRandomY);
-		heartobjNew.gameObject.SetActive(true);
+		heartobjNew.SetActive(true);
 		heartobjNew.transform.localScale = bigScale;
 			
 		cupObjs.Add(heartobjNew);

@@ -36,7 +36,7 @@ public class TestScript : MonoBehaviour {
 			Transform WireframeObj = Instantiate (WireframeMesh.transform, this.transform);
 			Instantiate (targetMesh.transform, WireframeObj.transform);
 			// The argument 5 is passed as it stands.
-			WireframeObj.ChangeTagOnSelfAndChildren (5);
+			WireframeObj.ChangeLayerOnSelfAndChildren (5);
 		}
 	}
 	Vector3 GetPreviewPiecePosition(){

@@ -37,12 +37,12 @@ public static class TransformLayerExtension
     /// <summary>
     /// Puts the object and its whole hierarchy on the layer.
     /// </summary>
-    public static void ChangeTagOnSelfAndChildren(this Transform trans, int layer)
+    public static void ChangeLayerOnSelfAndChildren(this Transform trans, int layer)
     {
         trans.gameObject.layer = layer;
         for (int i = 0; i < trans.childCount; i++)
         {
-            trans.GetChild(i).ChangeTagOnSelfAndChildren(layer);
+            trans.GetChild(i).ChangeLayerOnSelfAndChildren(layer);
         }
     }
 }
