@@ -43,28 +43,28 @@ static class Program
 
     static bool Run(string line)
     {
-        string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        switch (w[0])
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        switch (words[0])
         {
-            case ":frames": Frames(int.Parse(w[1])); break;
+            case ":frames": Frames(int.Parse(words[1])); break;
             case ":key":
-                KeyCode key = Enum.Parse<KeyCode>(w[1], true);
+                KeyCode key = Enum.Parse<KeyCode>(words[1], true);
                 Input.SetKey(key, true);
-                Frames(w.Length > 2 ? int.Parse(w[2]) : 1);
+                Frames(words.Length > 2 ? int.Parse(words[2]) : 1);
                 Input.SetKey(key, false);
                 Frames(1);
                 break;
-            case ":mouse": Input.mousePosition = new Vector3(float.Parse(w[1]), float.Parse(w[2]), 0); Frames(1); break;
+            case ":mouse": Input.mousePosition = new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0); Frames(1); break;
             case ":press": Input.SetMouseButton(0, true); Frames(1); break;
             case ":release": Input.SetMouseButton(0, false); Frames(1); break;
             case ":click": GUILayout.Press(line.Substring(7)); Frames(1); break;
-            case ":drag": Drag(GameObject.Find(w[1]), float.Parse(w[2]), float.Parse(w[3])); break;
-            case ":scene": SceneManager.LoadScene(w[1]); Frames(1); break;
+            case ":drag": Drag(GameObject.Find(words[1]), float.Parse(words[2]), float.Parse(words[3])); break;
+            case ":scene": SceneManager.LoadScene(words[1]); Frames(1); break;
             case ":pause": Engine.ApplicationPause(true); break;
             case ":resume": Engine.ApplicationPause(false); break;
             case ":focus": Engine.ApplicationFocus(true); break;
             case ":blur": Engine.ApplicationFocus(false); break;
-            case ":call": Console.WriteLine("= " + Call(w[1], w.Skip(2).ToArray())); Frames(1); break;
+            case ":call": Console.WriteLine("= " + Call(words[1], words.Skip(2).ToArray())); Frames(1); break;
             case ":quit": return false;
             default:
                 Console.WriteLine("= " + ConsoleCommandsRepository.Instance.ExecuteCommand(line));
@@ -111,10 +111,10 @@ static class Program
         object self = null;
         if (!m.IsStatic)
         {
-            const BindingFlags S = BindingFlags.Static | BindingFlags.Public | BindingFlags.FlattenHierarchy;
+            const BindingFlags StaticPublic = BindingFlags.Static | BindingFlags.Public | BindingFlags.FlattenHierarchy;
             self = typeof(UnityEngine.Object).IsAssignableFrom(type) ? UnityEngine.Object.FindObjectOfType(type) : null;
-            if (self == null) self = type.GetMethod("GetInstance", S, Type.EmptyTypes)?.Invoke(null, null);
-            if (self == null) self = type.GetProperty("Instance", S)?.GetValue(null);
+            if (self == null) self = type.GetMethod("GetInstance", StaticPublic, Type.EmptyTypes)?.Invoke(null, null);
+            if (self == null) self = type.GetProperty("Instance", StaticPublic)?.GetValue(null);
         }
         ParameterInfo[] ps = m.GetParameters();
         object[] values = ps.Select((p, i) => i >= args.Length ? p.DefaultValue

@@ -32,14 +32,14 @@ static class GameHost
     public static PlayerData Start(bool freshSave = true)
     {
         Engine.ClearScene(true);
-        const BindingFlags Static = BindingFlags.NonPublic | BindingFlags.Static;
-        typeof(PolyClient.ClientApp).GetField("instance", Static).SetValue(null, null);
-        typeof(PolyClient.ClientApp).GetField("hasCreated", Static).SetValue(null, false);
-        typeof(PolyClient.AccountBook).GetField("instance", Static).SetValue(null, null);
-        typeof(LuaFramework.LocalPatchInfo).GetField("instance", Static).SetValue(null, null);
-        typeof(SOLROREL.Singleton<SDKIntergrationManager>).GetField("instance", Static).SetValue(null, null);
-        typeof(IAPButtonStoreManager).GetField("onSuccess", Static).SetValue(null, null);
-        typeof(IAPButtonStoreManager).GetField("onFail", Static).SetValue(null, null);
+        const BindingFlags NonPublicStatic = BindingFlags.NonPublic | BindingFlags.Static;
+        typeof(PolyClient.ClientApp).GetField("instance", NonPublicStatic).SetValue(null, null);
+        typeof(PolyClient.ClientApp).GetField("hasCreated", NonPublicStatic).SetValue(null, false);
+        typeof(PolyClient.AccountBook).GetField("instance", NonPublicStatic).SetValue(null, null);
+        typeof(LuaFramework.LocalPatchInfo).GetField("instance", NonPublicStatic).SetValue(null, null);
+        typeof(SOLROREL.Singleton<SDKIntergrationManager>).GetField("instance", NonPublicStatic).SetValue(null, null);
+        typeof(IAPButtonStoreManager).GetField("onSuccess", NonPublicStatic).SetValue(null, null);
+        typeof(IAPButtonStoreManager).GetField("onFail", NonPublicStatic).SetValue(null, null);
         if (freshSave)
         {
             File.Delete(SavePath);

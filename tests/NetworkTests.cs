@@ -5,7 +5,6 @@ using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
-using Code;
 using Google.Protobuf;
 using LuaFramework;
 using PolyClient;
@@ -16,8 +15,6 @@ using Xunit;
 
 public class NetworkTests
 {
-    const int CatQuery = (int)eMsgOperateType.OP_CAT_QUERY;
-
     /// <summary>
     /// Answers on the game server's port what the test says (a null answer is HTTP 500), for the
     /// replies the stand-in never gives.
@@ -63,10 +60,10 @@ public class NetworkTests
     static JsonObject Json(string text) { return (JsonObject)SimpleJson.SimpleJson.DeserializeObject(text); }
 
     // A cat query through ClientApp's queue: the code its success callback saw, or -1 on failure.
-    static int Send()
+    static int SendCatQuery()
     {
         int result = 0;
-        Assert.True(ClientApp.Instance.HttpGameRequest(CatQuery, null, r => result = Convert.ToInt32(r["code"]), e => result = -1));
+        Assert.True(ClientApp.Instance.HttpGameRequest(HttpGameAction.QueryCat, null, r => result = Convert.ToInt32(r["code"]), e => result = -1));
         Assert.True(GameHost.RunUntil(() => result != 0));
         return result;
     }
@@ -85,7 +82,7 @@ public class NetworkTests
             int replies = 0;
             for (int i = 0; i < 2; i++)
             {
-                Assert.True(ClientApp.Instance.HttpGameRequest(CatQuery, null, r => replies++));
+                Assert.True(ClientApp.Instance.HttpGameRequest(HttpGameAction.QueryCat, null, r => replies++));
             }
             Assert.True(GameHost.RunUntil(() => replies == 2));
             string sid = FW_SystemSetting.Instance.GetSessionID();
@@ -135,7 +132,7 @@ public class NetworkTests
     {
         PlayerData data = GameHost.Start();
         string reply = null;
-        using (new FakeServer((path, form) => form["msgId"] == "12" ? reply : "{\"code\":200}"))
+        using (new FakeServer((path, form) => form["msgId"] == HttpGameAction.QueryCat.ToString() ? reply : "{\"code\":200}"))
         using (Printed printed = new Printed())
         {
             ClientApp.Instance.LocalLogin("u", "s");
@@ -143,13 +140,13 @@ public class NetworkTests
             foreach (int code in new[] { 503, 501, 501 })
             {
                 reply = "{\"code\":" + code + ",\"serverTime\":" + later + "}";
-                Assert.Equal(200, Send());
+                Assert.Equal(200, SendCatQuery());
             }
             Assert.InRange(ClientApp.Instance.GetClientUtcTime(), later - 1, later + 2);
             Assert.Single(Regex.Matches(printed.ToString(), "PopToUpdate"));
 
             reply = Reply(502, new UserData { HeartCount = 9 });
-            Assert.Equal(-1, Send());
+            Assert.Equal(-1, SendCatQuery());
             Assert.Equal(9, data.GetHeartCount());
             Assert.Equal("MainLevel", SceneManager.GetActiveScene().name);
         }
@@ -163,14 +160,14 @@ public class NetworkTests
         using (new FakeServer((path, form) => up && path == "/status" ? "OK" : null))
         {
             ClientApp.Instance.LocalLogin("u", "s");
-            Assert.Equal(-1, Send());
-            Assert.False(ClientApp.Instance.HttpGameRequest(CatQuery, null, null));
+            Assert.Equal(-1, SendCatQuery());
+            Assert.False(ClientApp.Instance.HttpGameRequest(HttpGameAction.QueryCat, null, null));
             Assert.False(GameHost.RunUntil(() => ClientApp.Instance.IsWebMode(), 0.5f));
             up = true;
             Engine.Frame(10f);
             Assert.True(GameHost.RunUntil(() => ClientApp.Instance.IsWebMode()));
         }
-        Assert.Equal(-1, Send());
+        Assert.Equal(-1, SendCatQuery());
         Assert.False(ClientApp.Instance.IsWebMode());
     }
 

@@ -11,7 +11,7 @@ using Xunit;
 
 public class PlayerDataTests
 {
-    static int Sent { get { return AccountBook.Instance.GetCachedMsgCount(); } }
+    static int Queued { get { return AccountBook.Instance.GetCachedMsgCount(); } }
 
     [Fact]
     public void PuzzleProgressIsSentOnlyWhenItChanges()
@@ -21,11 +21,11 @@ public class PlayerDataTests
         Assert.Equal(100001, data.GetCurrentSelectedJigsawID());
         Assert.False(data.GetCurrentSelectedJigsawIsFinished());
 
-        int sent = Sent;
+        int queued = Queued;
         data.AddToPlayerOwnedJigsaw(0, new List<int> { 1 });
         data.AddToPlayerOwnedJigsaw(100001, new List<int> { 0, 1, 2 });
         data.AddToPlayerOwnedJigsaw(100001, new List<int> { 0, 1, 2 });
-        Assert.Equal(sent + 1, Sent);
+        Assert.Equal(queued + 1, Queued);
         Assert.False(data.IsFinishedByID(100001));
 
         data.AddToPlayerOwnedJigsaw(100001, Enumerable.Range(0, 8).ToList(), true);
@@ -33,7 +33,7 @@ public class PlayerDataTests
 
         data.ResetTargetAssembledData(100001);
         data.ResetTargetAssembledData(100001);
-        Assert.Equal(sent + 3, Sent);
+        Assert.Equal(queued + 3, Queued);
         Assert.Equal(0, data.GetHaveAssembledPieceCount(100001));
     }
 
@@ -42,17 +42,17 @@ public class PlayerDataTests
     {
         PlayerData data = GameHost.Start();
         List<object> answers = new List<object>();
-        int sent = Sent;
+        int queued = Queued;
         LuaFunction auto = new LuaFunction(a => answers.Add(a[0]));
         data.UnlockOwnedJigsawByID(100002, true, auto);
         Assert.Equal(new object[] { true }, answers);
-        Assert.Equal(sent, Sent);
+        Assert.Equal(queued, Queued);
         Assert.Equal(1, auto.DisposeCount);
 
         LuaFunction server = new LuaFunction(a => answers.Add(a[0]));
         data.UnlockOwnedJigsawByID(100003, false, server);
         Assert.Equal(2, answers.Count);
-        Assert.Equal(sent + 1, Sent);
+        Assert.Equal(queued + 1, Queued);
         Assert.Equal(1, server.DisposeCount);
 
         LuaFunction owned = new LuaFunction(a => answers.Add(a[0]));
@@ -158,10 +158,10 @@ public class PlayerDataTests
         data.RemoveNewGetBookByID(106090);
         Assert.Empty(data.GetNewBooks());
 
-        int sent = Sent;
+        int queued = Queued;
         data.SetOwnedArtBookPiecePreview(106092, true);
         data.SetOwnedArtBookPiecePreview(106092, true);
-        Assert.Equal(sent + 1, Sent);
+        Assert.Equal(queued + 1, Queued);
 
         data.AddDiamondCount(5);
         Assert.Contains("CMPlay.ReportConsumDiamond(3)", GameHost.Printed(() => data.ConsumeDiamond(3)));
@@ -174,12 +174,12 @@ public class PlayerDataTests
         Assert.False(data.getCollectionDataIds().Single().BViewed);
         data.SendMsgSaveCollectionTheme(100000);
         Assert.True(data.getCollectionDataIds().Single().BViewed);
-        Assert.Equal(sent + 2, Sent);
+        Assert.Equal(queued + 2, Queued);
 
         data.SetFinishCatTutorial(3);
         data.SetFinishCatTutorial(1);
         Assert.True(data.HasFinishAllCatTutorial());
-        Assert.Equal(sent + 3, Sent);
+        Assert.Equal(queued + 3, Queued);
 
         data.AddBuyJigsaw(100012);
         data.AddBuyJigsaw(100012);

@@ -36,15 +36,15 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour b in Live()) if (b.started) Send(b, "LateUpdate");
             foreach (MonoBehaviour b in Live()) if (b.started) Send(b, "OnGUI");
-            GUILayoutHost();
+            AfterOnGUI();
             Input.EndFrame();
             DestroyPending();
         }
 
         public static void Frames(int count, float dt = 1f / 60f) { for (int i = 0; i < count; i++) Frame(dt); }
 
-        // The host's OnGUI hook: the GUILayout stand-in clears its pressed button here.
-        internal static Action GUILayoutHost = delegate { };
+        // Runs after OnGUI: the GUILayout stand-in clears its pressed button here.
+        internal static Action AfterOnGUI = delegate { };
 
         public static void ApplicationFocus(bool focus) { SendAll("OnApplicationFocus", focus); }
         public static void ApplicationPause(bool pause) { SendAll("OnApplicationPause", pause); }
@@ -78,13 +78,13 @@ namespace UnityEngine
 
         internal static void Send(Component c, string message, params object[] args)
         {
-            MethodInfo m = Find(c.GetType(), message, args.Length);
+            MethodInfo m = FindMethod(c.GetType(), message, args.Length);
             if (m == null || c.destroyed) return;
             try { m.Invoke(c, args); }
             catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
         }
 
-        internal static MethodInfo Find(Type type, string name, int argCount)
+        internal static MethodInfo FindMethod(Type type, string name, int argCount)
         {
             string key = type.FullName + ":" + name + ":" + argCount;
             MethodInfo m;
@@ -200,7 +200,7 @@ namespace UnityEngine
 
         internal static void Invoke(MonoBehaviour b, string methodName, float time)
         {
-            MethodInfo m = Find(b.GetType(), methodName, 0);
+            MethodInfo m = FindMethod(b.GetType(), methodName, 0);
             invokes.Add(new KeyValuePair<float, Action>(Time.time + time, () => { if (b && m != null) m.Invoke(b, null); }));
         }
 

@@ -11,7 +11,7 @@ namespace UnityEngine
         static string pressed;
 
         // A press lasts for the next frame: the frame loop drops it after OnGUI.
-        static GUILayout() { Engine.GUILayoutHost = () => pressed = null; }
+        static GUILayout() { Engine.AfterOnGUI = () => pressed = null; }
 
         // The host's click: the next Button call with this label returns true, once.
         public static void Press(string label) { pressed = label; }

@@ -17,8 +17,6 @@ namespace UnityEngine
 
         public virtual string name { get { return m_Name; } set { m_Name = value; } }
 
-        internal bool IsAlive() { return !destroyed; }
-
         public static implicit operator bool(Object o) { return o is object && !o.destroyed; }
 
         public static bool operator ==(Object a, Object b)
@@ -67,7 +65,6 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T(); }
     }
 
     public sealed class GameObject : Object
